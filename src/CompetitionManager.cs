@@ -152,7 +152,7 @@ public class CompetitionManager : BCScene {
         void startStory(string xmlFileName) {
             // Win and fail share one cover, so "competition_2_win" becomes "competition_2".
             string storyCoverXml = xmlFileName.Replace("_win", string.Empty).Replace("_fail", string.Empty);
-            StoryCoverManager.StoryCoverData data = new StoryCoverManager.StoryCoverData(StoryCoverManager.CoverType.Competition, storyCoverXml);
+            StoryCoverManager.StoryCoverData data = new StoryCoverManager.StoryCoverData(StoryCoverManager.CoverType.Competition, storyCoverXml, null);
             BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_INSERT, SceneList.MyRoom.ToString(), SceneList.Story.ToString(),
             new Dictionary<string, object>{
                 {"title", data.StoryTitle}

@@ -57,6 +57,6 @@ public class EndingManager : BCScene {
 		string title = TransLanguageManager.Instance.getTranslateText("SELECT_ENDING");
 		Singleton<MasterPopUpManager>.Instance.setTitleTxt(title);
 
-		this.baseManager.ActiveBanner(true);
+		baseManager.ActiveBanner(true);
     }
 }

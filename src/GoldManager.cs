@@ -28,8 +28,7 @@ public class GoldManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// gold is added to the balance, so it must be negative to spend. The check gold &gt; _gold
-    /// compares the raw argument, and a shortage opens a recharge prompt instead.
+    /// gold is the price to spend; a shortage opens a recharge prompt instead.
     /// </summary>
     public static void loseGold(int gold, EventDelegate.Callback callback)
     {
@@ -50,9 +49,9 @@ public class GoldManager : MonoBehaviour {
         if(callback != null)
             callback();
 
-        _gold += gold;
+        _gold -= gold;
 
-        // Balance is clamped at zero, e.g. 30 plus -50 is stored as 0.
+        // Balance is clamped at zero.
         if (_gold < 0)
             _gold = 0;
         Singleton<DataTable>.Instance.Gold = _gold;
@@ -158,7 +157,7 @@ public class GoldManager : MonoBehaviour {
             Singleton<ShopManager>.Instance.BuyItem(ID, delegate()
             {
                 //바지는 강제로 입힌다.
-                Singleton<ShopManager>.Instance.EquipItem(0, ID);
+                Singleton<ShopManager>.Instance.EquipItem(0, ID, null);
             });
             if (BCSceneManager.Instance.CurrentScene().name == SceneList.MyRoom.ToString() &&
                 BCSceneManager.Instance.CurrentScene().scene != null)

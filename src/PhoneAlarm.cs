@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The phone notification banner: shows its text for a moment, then hides.
+/// </summary>
+public class PhoneAlarm : MonoBehaviour
+{
+    private const float ShowTime = 2f;
+
+    public UILabel alarmLabel;
+
+    public void AlarmOn(string text)
+    {
+        alarmLabel.text = text;
+        gameObject.SetActive(true);
+
+        StopAllCoroutines();
+        StartCoroutine(AlarmOff());
+    }
+
+    IEnumerator AlarmOff()
+    {
+        yield return new WaitForSeconds(ShowTime);
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,160 @@
+// Stand-in for the game's time, coupon and event servers: answers their paths (reached through HTTP_PROXY) from data.json.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
+
+public static class Program
+{
+    static JsonArray coupons;
+    static JsonArray events;
+    // What each user did during this run: "user\nCODE" used coupons, "user\nevtId" confirmed events.
+    static readonly HashSet<string> usedCoupons = new HashSet<string>();
+    static readonly HashSet<string> confirmedEvents = new HashSet<string>();
+    static readonly object gate = new object();
+    static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+    // Arguments: --urls http://127.0.0.1:PORT (only the port is used; PORT 0 picks a free one), --data path/to/data.json.
+    public static void Main(string[] args)
+    {
+        WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
+        string urls = builder.Configuration["urls"] ?? "http://127.0.0.1:5077";
+        int port = new Uri(urls.Split(';')[0].Replace("*", "localhost").Replace("+", "localhost")).Port;
+        builder.WebHost.UseUrls("http://127.0.0.1:" + port);
+        builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+
+        string dataPath = builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json");
+        JsonDocumentOptions readOptions = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+        JsonNode data = JsonNode.Parse(File.ReadAllText(dataPath), null, readOptions);
+        coupons = data["coupons"].AsArray();
+        events = data["events"].AsArray();
+
+        WebApplication app = builder.Build();
+        app.Use(async (context, next) =>
+        {
+            await next(context);
+            Console.WriteLine("{0} {1}{2}{3} -> {4}", context.Request.Method, context.Request.Host, context.Request.Path,
+                context.Request.QueryString, context.Response.StatusCode);
+        });
+
+        app.MapGet("/couponService/init/getCurrentTime.ctv", () =>
+            Results.Text(DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture)));
+        app.MapGet("/becomeCoupon/couponUs/excuteChkCoupon.ctv", (HttpRequest request) => Coupon(request, "check"));
+        app.MapGet("/becomeCoupon/couponUs/excuteUseCoupon.ctv", (HttpRequest request) => Coupon(request, "use"));
+        app.MapGet("/becomeCoupon/couponUs/excuteUseCouponConf.ctv", (HttpRequest request) => Coupon(request, "confirm"));
+        app.MapGet("/becomeEventNew/evt/excuteGetEvt.ctv", (HttpRequest request) => GetEvents(request));
+        app.MapGet("/becomeEventNew/evt/excuteConfEvtOne.ctv", (HttpRequest request) => ConfirmEvent(request));
+        app.Run();
+    }
+
+    static IResult Reply(JsonObject json)
+    {
+        return Results.Text(json.ToJsonString(jsonOptions), "application/json; charset=utf-8");
+    }
+
+    static IResult Code(string code)
+    {
+        return Reply(new JsonObject { ["code"] = code });
+    }
+
+    // check: NUC (or the coupon's "answer", e.g. CTBU) with its rewards; CUA when this user used it; IC when unknown;
+    // a coupon whose "answer" is a failure code (CEA, CUBU, AC, N...) always answers that code.
+    // use (certFlag=Y): Y, and the user has used it. confirm: Y when the user has used it, else N.
+    static IResult Coupon(HttpRequest request, string step)
+    {
+        string user = request.Query["userId"];
+        string code = request.Query["couponNum"];
+        if (string.IsNullOrEmpty(user))
+        {
+            return Code("NEU");
+        }
+        if (string.IsNullOrEmpty(code))
+        {
+            return Code("N");
+        }
+
+        JsonNode coupon = null;
+        foreach (JsonNode c in coupons)
+        {
+            if (string.Equals((string)c["code"], code.Trim(), StringComparison.OrdinalIgnoreCase))
+            {
+                coupon = c;
+            }
+        }
+        if (coupon == null)
+        {
+            return Code("IC");
+        }
+
+        string key = user + "\n" + ((string)coupon["code"]).ToUpperInvariant();
+        lock (gate)
+        {
+            if (step == "confirm")
+            {
+                return Code(usedCoupons.Contains(key) ? "Y" : "N");
+            }
+            string answer = (string)coupon["answer"] ?? "NUC";
+            if (answer != "NUC" && answer != "CTBU")
+            {
+                return Code(answer);
+            }
+            if (usedCoupons.Contains(key))
+            {
+                return Code("CUA");
+            }
+            if (step == "use")
+            {
+                usedCoupons.Add(key);
+                return Code("Y");
+            }
+            return Reply(new JsonObject { ["code"] = answer, ["data"] = coupon["data"].DeepClone() });
+        }
+    }
+
+    // The events within their period that this user has not confirmed, code 310000.
+    static IResult GetEvents(HttpRequest request)
+    {
+        string user = request.Query["userId"];
+        DateTime now = DateTime.Now;
+        JsonArray list = new JsonArray();
+        lock (gate)
+        {
+            foreach (JsonNode e in events)
+            {
+                bool started = DateTime.Parse((string)e["evtStartTime"], CultureInfo.InvariantCulture) <= now;
+                bool ended = DateTime.Parse((string)e["evtEndTime"], CultureInfo.InvariantCulture) < now;
+                if (started && !ended && !confirmedEvents.Contains(user + "\n" + (string)e["evtId"]))
+                {
+                    list.Add(e.DeepClone());
+                }
+            }
+        }
+        return Reply(new JsonObject { ["code"] = "310000", ["data"] = list });
+    }
+
+    // 310000 and the event is no longer listed for this user; 310001 for an unknown event id.
+    static IResult ConfirmEvent(HttpRequest request)
+    {
+        string user = request.Query["userId"];
+        string evtId = request.Query["evtId"];
+        foreach (JsonNode e in events)
+        {
+            if ((string)e["evtId"] == evtId)
+            {
+                lock (gate)
+                {
+                    confirmedEvents.Add(user + "\n" + evtId);
+                }
+                return Code("310000");
+            }
+        }
+        return Code("310001");
+    }
+}
