@@ -251,12 +251,22 @@ public class BCSceneManager : Singleton<BCSceneManager>
         }
     }
 
+    // The scene shown again is built anew, so its Start runs again (MyRoomManager's and
+    // HisRoomManager's Start-time checks and top bar expect it).
     private void ShowTop()
     {
-        if (sceneStack.Count > 0 && CurrentScene().scene != null)
+        if (sceneStack.Count == 0)
         {
-            CurrentScene().scene.SetActive(true);
+            return;
         }
+
+        SceneInfo top = sceneStack[sceneStack.Count - 1];
+        sceneStack.RemoveAt(sceneStack.Count - 1);
+        if (top.scene != null)
+        {
+            Destroy(top.scene);
+        }
+        Load(top.name, null);
     }
 
     private void Load(string sceneName, Dictionary<string, object> param)

@@ -40,13 +40,8 @@ public class Character : MonoBehaviour
             UI2DSprite part = getPart((ShopManager.ITEMTYPE)i);
             defaultSprites[i] = part != null ? part.sprite2D : null;
         }
-    }
 
-    /// <summary>
-    /// Runs after the owner has had its Awake, so a copy marked not equipable in time stays out.
-    /// </summary>
-    void Start()
-    {
+        // A display copy must be marked before it is first activated.
         if (!isEquipable)
         {
             return;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// The phone notification banner: shows its text for a moment, then hides.
@@ -15,13 +14,12 @@ public class PhoneAlarm : MonoBehaviour
         alarmLabel.text = text;
         gameObject.SetActive(true);
 
-        StopAllCoroutines();
-        StartCoroutine(AlarmOff());
+        CancelInvoke();
+        Invoke("AlarmOff", ShowTime);
     }
 
-    IEnumerator AlarmOff()
+    private void AlarmOff()
     {
-        yield return new WaitForSeconds(ShowTime);
         gameObject.SetActive(false);
     }
 }

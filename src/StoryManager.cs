@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -12,7 +11,6 @@ public class StoryManager : BCScene
     public UILabel titleLabel;
 
     private bool isWaitPopUp = false;
-    private bool isSceneChanging = false;
 
     void Start()
     {
@@ -53,33 +51,34 @@ public class StoryManager : BCScene
     /// </summary>
     public void popUpCheck()
     {
-        if (!isWaitPopUp)
+        if (GetLayerCount() == 0)
         {
-            StartCoroutine(waitPopUp());
+            leave();
+        }
+        else if (!isWaitPopUp)
+        {
+            isWaitPopUp = true;
+            BCSceneManager.Instance.SceneChageStart += OnSceneChangeStart;
         }
     }
 
-    IEnumerator waitPopUp()
+    void Update()
     {
-        isWaitPopUp = true;
-        isSceneChanging = false;
-        BCSceneManager.Instance.SceneChageStart += OnSceneChangeStart;
-
-        while (GetLayerCount() > 0 && !isSceneChanging)
+        if (isWaitPopUp && GetLayerCount() == 0)
         {
-            yield return null;
+            stopWaitPopUp();
+            leave();
         }
+    }
 
-        stopWaitPopUp();
-        if (!isSceneChanging)
-        {
-            BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_POP);
-        }
+    private void leave()
+    {
+        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_POP);
     }
 
     private void OnSceneChangeStart(string sceneName)
     {
-        isSceneChanging = true;
+        stopWaitPopUp();
     }
 
     private void stopWaitPopUp()

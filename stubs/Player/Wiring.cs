@@ -129,7 +129,7 @@ namespace Player
                 {
                     if (!(value is UnityEngine.Object o) || o == null)
                     {
-                        object found = Existing(ft, c.gameObject, f.Name, listed, objects);
+                        object found = Existing(ft, c, f.Name, listed, objects);
                         if (found != null) f.SetValue(c, found);
                         else if (Creatable(ft, spec, depth, chain)) f.SetValue(c, Make(c.transform, f.Name, ft, spec, 0, listed, objects, depth, chain));
                     }
@@ -150,12 +150,13 @@ namespace Player
         }
 
         // A component of that type already in this scene or prefab, as the scene file would point at it.
-        static object Existing(Type ft, GameObject owner, string field, List<Component> listed, List<GameObject> objects)
+        static object Existing(Type ft, Component self, string field, List<Component> listed, List<GameObject> objects)
         {
+            GameObject owner = self.gameObject;
             if (ft == typeof(GameObject)) return objects.FirstOrDefault(g => g.name == field);
             if (ft == typeof(Transform)) return objects.FirstOrDefault(g => g.name == field)?.transform;
             if (ft == typeof(Animator)) return owner.GetComponent<Animator>();
-            List<Component> all = listed.Where(x => ft.IsInstanceOfType(x)).ToList();
+            List<Component> all = listed.Where(x => x != self && ft.IsInstanceOfType(x)).ToList();
             return all.FirstOrDefault(x => x.gameObject == owner) ?? all.FirstOrDefault(x => x.gameObject.name == field) ?? all.FirstOrDefault();
         }
 

@@ -96,6 +96,10 @@ namespace UnityEngine
                     Stop();
                     return;
                 }
+                if (done)
+                {
+                    return;
+                }
                 if (!more)
                 {
                     stack.Pop();

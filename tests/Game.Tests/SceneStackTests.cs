@@ -34,7 +34,8 @@ namespace Game.Tests
             Assert.Equal("MyRoom", Go(BCSceneManager.ACTION.ACTION_PUSH, "MyRoom"));
             Assert.False(main.activeSelf);
             Assert.Equal("Main", Go(BCSceneManager.ACTION.ACTION_POP, null));
-            Assert.True(main.activeSelf);
+            Assert.True(manager.CurrentScene().scene.activeInHierarchy);
+            main = manager.CurrentScene().scene;
 
             Assert.Equal("Story", Go(BCSceneManager.ACTION.ACTION_INSERT, "MyRoom", "Story"));
             Assert.True(main == null);
