@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,6 +27,33 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             PlayerPrefs.Reload();
+        }
+
+        /// <summary>Starts the game as the Player does, from the first scene; consent already given unless asked.</summary>
+        public static void Boot(bool consented = true)
+        {
+            if (consented)
+            {
+                PlayerPrefs.SetInt("Permission", 1);
+            }
+            Player.SceneTable.Install();
+            SceneManager.LoadScene("Base");
+            EngineLoop.Run(3f);
+        }
+
+        /// <summary>One Player command (show, click, tap, wait), then its frames; fails on an exception in the game.</summary>
+        public static string Do(string line)
+        {
+            Exception before = EngineLoop.LastException;
+            string answer = Player.Program.Run(line);
+            EngineLoop.Run(0.2f);
+            Assert.True(EngineLoop.LastException == before, line + ": " + EngineLoop.LastException);
+            return answer;
+        }
+
+        public static string Scene
+        {
+            get { return BCSceneManager.Instance.CurrentScene().name; }
         }
     }
 }
