@@ -124,7 +124,7 @@ public class RecordManager : BCScene
     public void HappyEndingClick()
     {
         EndingLogicManager endingManager = new EndingLogicManager();
-        // EndingSelect is set before LoadEnding so the ending loader sees the same page.
+        // EndingSelect is set first for the title; the album path replays story and illustration only.
         Singleton<DataTable>.Instance.EndingSelect = page;
         endingManager.LoadEnding(page);
         AudioController.Play("e_button");

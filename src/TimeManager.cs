@@ -46,22 +46,12 @@ public class TimeManager : Singleton<TimeManager>
         }
 
         long seconds;
-        DateTimeOffset date;
-        string text = www.text != null ? www.text.Trim() : string.Empty;
-        if (long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out seconds))
+        if (!long.TryParse(www.text, NumberStyles.Integer, CultureInfo.InvariantCulture, out seconds))
         {
-            serverTime = DateTimeOffset.FromUnixTimeSeconds(seconds).UtcDateTime;
-        }
-        else if (DateTimeOffset.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out date))
-        {
-            // An ISO 8601 date is taken too.
-            serverTime = date.UtcDateTime;
-        }
-        else
-        {
-            Debug.LogError("server time unreadable: " + text);
+            Debug.LogError("server time unreadable: " + www.text);
             yield break;
         }
+        serverTime = DateTimeOffset.FromUnixTimeSeconds(seconds).UtcDateTime;
 
         receivedTime = Time.unscaledTime;
         isSuccess = true;

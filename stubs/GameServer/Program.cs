@@ -7,7 +7,6 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 
@@ -21,18 +20,14 @@ public static class Program
     static readonly object gate = new object();
     static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-    // Arguments: --urls http://127.0.0.1:PORT (only the port is used; PORT 0 picks a free one), --data path/to/data.json.
+    // Argument: --urls http://127.0.0.1:PORT (PORT 0 picks a free one, printed as "Now listening on: ...").
     public static void Main(string[] args)
     {
         WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
-        string urls = builder.Configuration["urls"] ?? "http://127.0.0.1:5077";
-        int port = new Uri(urls.Split(';')[0].Replace("*", "localhost").Replace("+", "localhost")).Port;
-        builder.WebHost.UseUrls("http://127.0.0.1:" + port);
         builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
 
-        string dataPath = builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json");
-        JsonDocumentOptions readOptions = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
-        JsonNode data = JsonNode.Parse(File.ReadAllText(dataPath), null, readOptions);
+        JsonDocumentOptions readOptions = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip };
+        JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, readOptions);
         coupons = data["coupons"].AsArray();
         events = data["events"].AsArray();
 
@@ -64,26 +59,16 @@ public static class Program
         return Reply(new JsonObject { ["code"] = code });
     }
 
-    // check: NUC (or the coupon's "answer", e.g. CTBU) with its rewards; CUA when this user used it; IC when unknown;
-    // a coupon whose "answer" is a failure code (CEA, CUBU, AC, N...) always answers that code.
+    // check: NUC with its rewards; CUA when this user used it; IC when unknown.
     // use (certFlag=Y): Y, and the user has used it. confirm: Y when the user has used it, else N.
     static IResult Coupon(HttpRequest request, string step)
     {
         string user = request.Query["userId"];
         string code = request.Query["couponNum"];
-        if (string.IsNullOrEmpty(user))
-        {
-            return Code("NEU");
-        }
-        if (string.IsNullOrEmpty(code))
-        {
-            return Code("N");
-        }
-
         JsonNode coupon = null;
         foreach (JsonNode c in coupons)
         {
-            if (string.Equals((string)c["code"], code.Trim(), StringComparison.OrdinalIgnoreCase))
+            if (string.Equals((string)c["code"], code, StringComparison.OrdinalIgnoreCase))
             {
                 coupon = c;
             }
@@ -100,11 +85,6 @@ public static class Program
             {
                 return Code(usedCoupons.Contains(key) ? "Y" : "N");
             }
-            string answer = (string)coupon["answer"] ?? "NUC";
-            if (answer != "NUC" && answer != "CTBU")
-            {
-                return Code(answer);
-            }
             if (usedCoupons.Contains(key))
             {
                 return Code("CUA");
@@ -114,7 +94,7 @@ public static class Program
                 usedCoupons.Add(key);
                 return Code("Y");
             }
-            return Reply(new JsonObject { ["code"] = answer, ["data"] = coupon["data"].DeepClone() });
+            return Reply(new JsonObject { ["code"] = "NUC", ["data"] = coupon["data"].DeepClone() });
         }
     }
 
@@ -139,22 +119,13 @@ public static class Program
         return Reply(new JsonObject { ["code"] = "310000", ["data"] = list });
     }
 
-    // 310000 and the event is no longer listed for this user; 310001 for an unknown event id.
+    // 310000 and the event is no longer listed for this user.
     static IResult ConfirmEvent(HttpRequest request)
     {
-        string user = request.Query["userId"];
-        string evtId = request.Query["evtId"];
-        foreach (JsonNode e in events)
+        lock (gate)
         {
-            if ((string)e["evtId"] == evtId)
-            {
-                lock (gate)
-                {
-                    confirmedEvents.Add(user + "\n" + evtId);
-                }
-                return Code("310000");
-            }
+            confirmedEvents.Add(request.Query["userId"] + "\n" + request.Query["evtId"]);
         }
-        return Code("310001");
+        return Code("310000");
     }
 }

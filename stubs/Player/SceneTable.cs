@@ -39,7 +39,11 @@ namespace Player
             { "Intro", D(T(typeof(IntroManager))) },
             { "Main", D(T(typeof(MainManager))) },
             { "Prologue", D(T(typeof(PrologueManager))) },
-            { "Story", D(T(typeof(StoryManager), typeof(StoryObject), typeof(DialogueManager))) },
+            { "Story", D(T(typeof(StoryManager), typeof(StoryObject), typeof(DialogueManager)), go =>
+                {
+                    StoryObject o = go.GetComponent<StoryObject>();
+                    o.nameTagLabel.transform.SetParent(o.nameTag.transform, false);
+                }) },
             { "StoryCover", D(T(typeof(StoryCoverManager)), go =>
                 {
                     go.GetComponent<StoryCoverManager>().coverColor = Enumerable.Repeat(new Color(1f, 1f, 1f), 6).ToArray();
@@ -52,7 +56,9 @@ namespace Player
                     {
                         int n = i;
                         d.toggles[i].onChange.Add(new EventDelegate(() => d.onToggleChange(d.toggles[n].value, n)));
+                        d.Boy[i].transform.SetParent(d.right, false);
                     }
+                    d.cost.transform.SetParent(d.button.buyBtn.transform, false);
                 }, new Obj("HeroineChar", false, typeof(HeroineCharacter))) },
             { "HisRoom", D(T(typeof(HisRoomManager))) },
             { "Competition", D(T(typeof(CompetitionManager))) },
@@ -100,7 +106,9 @@ namespace Player
             Def def = Prefab(path);
             if (def == null) return null;
             go = Wiring.Build(path.Substring(path.LastIndexOf('/') + 1), def.Comps, def.Kids, def.Set);
-            UnityEngine.Object.DontDestroyOnLoad(go);
+            HostTable.MarkAsset(go);
+            // Popups are saved inactive (their setters show them); other prefabs are saved active.
+            go.SetActive(!path.StartsWith("PopUp/") || path.StartsWith("PopUp/RivalCheck/"));
             templates[path] = go;
             return go;
         }
@@ -197,7 +205,15 @@ namespace Player
                 Init = (go, i) => go.GetComponent<TransImageNGUI>().image =
                     Enumerable.Range(0, 5).Select(n => Resources.Load<Sprite>("share_gold")).ToArray()
             };
-            f["GoldChargePopUp.toggles"] = new F { Len = 2, Init = (go, i) => go.GetComponent<UIToggle>().group = 7 };
+            f["GoldChargePopUp.toggles"] = new F
+            {
+                Len = 2, Init = (go, i) =>
+                {
+                    UIToggle t = go.GetComponent<UIToggle>();
+                    t.group = 7;
+                    t.onChange.Add(new EventDelegate(() => UIToggle.current.GetComponentInParent<GoldChargePopUp>().ToggleChange(UIToggle.current.value)));
+                }
+            };
             f["GoldChargePopUp.DeActives"] = new F { Len = 0 };
             f["DateManager.toggles"] = new F { Len = 5, Init = (go, i) => go.GetComponent<UIToggle>().group = 8 };
             f["DateManager.places"] = new F { Len = 2 };
@@ -216,6 +232,8 @@ namespace Player
             f["ImageNumber.number"] = new F { Off = true };
             f["SNSImageShare.rewardLabel"] = new F { Len = 1 };
             f["SNSImageShare.btns"] = new F { Add = T(typeof(Animator), typeof(ClipStates)) };
+            F inBtns = new F { Init = (go, i) => go.transform.SetParent(go.transform.parent.GetComponent<SNSImageShare>().btns.transform, false) };
+            foreach (string b in new[] { "twitBtn", "faceBookBtn", "tip" }) f["SNSImageShare." + b] = inBtns;
             f["RecordManager.pictures"] = new F { Len = 3 };
             f["RecordManager.openBtns"] = new F { Len = 3 };
             f["EndingManager.endingBtns"] = new F { Len = 6 };

@@ -119,6 +119,8 @@ namespace UnityEngine
         // Destroys every object at once and sets the clock back (tests).
         public static void Reset()
         {
+            // As when the player quits: live behaviours get OnDisable (static event handlers let go).
+            foreach (Behaviour b in LiveBehaviours().ToArray()) b.CallMessage("OnDisable");
             foreach (GameObject go in objects.ToArray())
             {
                 foreach (Component c in go.AllComponents) c.destroyed = true;

@@ -11,7 +11,7 @@ namespace UnityEngine
         private bool active = true;
         internal bool dontDestroyOnLoad;
         internal string sceneName;
-        internal bool destroyQueued;
+        internal bool isAsset;
 
         public int layer;
         public string tag = "Untagged";
@@ -42,7 +42,7 @@ namespace UnityEngine
         {
             get
             {
-                if (destroyed || !active) return false;
+                if (destroyed || !active || isAsset) return false;
                 Transform p = transform.parent;
                 return p == null || p.gameObject.activeInHierarchy;
             }

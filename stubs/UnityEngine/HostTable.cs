@@ -13,5 +13,12 @@ namespace UnityEngine
         public static Func<GameObject, string, float> ClipLength;
         // Message sent to the animator's object when that clip ends, or null.
         public static Func<GameObject, string, string> ClipEndEvent;
+
+        // Makes an object a prefab asset: kept across scene loads and never active itself; its copies take its activeSelf.
+        public static void MarkAsset(GameObject go)
+        {
+            go.isAsset = true;
+            go.dontDestroyOnLoad = true;
+        }
     }
 }
