@@ -126,7 +126,7 @@ public class RecordManager : BCScene
         EndingLogicManager endingManager = new EndingLogicManager();
         // EndingSelect is set first for the title; the album path replays story and illustration only.
         Singleton<DataTable>.Instance.EndingSelect = page;
-        endingManager.LoadEnding(page);
+        endingManager.LoadEnding(page, true);
         AudioController.Play("e_button");
     }
     void OnEnable()

@@ -35,6 +35,7 @@ namespace Player
                     PremissionScript p = go.GetComponent<PremissionScript>();
                     p.sp_Check.spriteName = "Access_popup_check_off";
                     p.sp_Start.spriteName = "Access_popup_btn_off";
+                    p.btn_Start.onClick.Add(new EventDelegate(p.OnClick_Start));
                 }) },
             { "Intro", D(T(typeof(IntroManager))) },
             { "Main", D(T(typeof(MainManager))) },
@@ -43,6 +44,8 @@ namespace Player
                 {
                     StoryObject o = go.GetComponent<StoryObject>();
                     o.nameTagLabel.transform.SetParent(o.nameTag.transform, false);
+                    o.nameTag.transform.SetParent(o.DialoguePanel.transform, false);
+                    o.mentBoxLabel.transform.SetParent(o.DialoguePanel.transform, false);
                 }) },
             { "StoryCover", D(T(typeof(StoryCoverManager)), go =>
                 {

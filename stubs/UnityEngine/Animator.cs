@@ -39,6 +39,12 @@ namespace UnityEngine
             Play(name);
         }
 
+        // Host helper: the state still playing, or null.
+        public string PlayingState
+        {
+            get { return ended ? null : state; }
+        }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             AnimatorStateInfo info = new AnimatorStateInfo();

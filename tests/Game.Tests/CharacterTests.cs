@@ -1,0 +1,29 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.TestWorld;
+
+namespace Game.Tests
+{
+    public class CharacterTests
+    {
+        [Fact]
+        public void CharacterWearsWhatShopManagerEquips()
+        {
+            Fresh();
+            Boot();
+            Singleton<DataTable>.Instance.IsNewGame = false;
+            Do("click IntroManager.EnterGame");
+            Do("wait 1");
+            Do("click MainManager.StartBtnClicked");
+            Do("wait 1");
+            ShopManager shop = Singleton<ShopManager>.Instance;
+            HeroineCharacter her = Object.FindObjectOfType<HeroineCharacter>();
+            Assert.Contains(her, shop.mainCharacters[0]);
+            Sprite before = her.hair.sprite2D;
+            shop.EquipItem(0, "201003", null);
+            Assert.Equal("w_201003", her.hair.sprite2D.name);
+            shop.UnEquipItem(0, "201003", null);
+            Assert.Same(before, her.hair.sprite2D);
+        }
+    }
+}
