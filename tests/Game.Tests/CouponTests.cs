@@ -44,11 +44,6 @@ namespace Game.Tests
 
     public class CouponTests : IClassFixture<GameServer>
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
         static void Start()
         {
             Fresh();

@@ -6,16 +6,6 @@ namespace Game.Tests
 {
     public class DateTests
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
-        static T Find<T>() where T : Object
-        {
-            return Object.FindObjectOfType<T>();
-        }
-
         static string Notice()
         {
             return Find<NoticePopUp>().GetComponentInChildren<UILabel>().text;
@@ -23,15 +13,8 @@ namespace Game.Tests
 
         static void Room(int episode = 8, bool fresh = true)
         {
-            if (fresh) Fresh(); else Restart();
-            Boot();
-            DT.IsNewGame = false;
+            TestWorld.Room(episode, fresh);
             DT.Gold = 5000;
-            DT.Episode = episode;
-            Do("click IntroManager.EnterGame");
-            Do("wait 1");
-            Do("click MainManager.StartBtnClicked");
-            Do("wait 2");
         }
 
         static DateManager Date(int page)

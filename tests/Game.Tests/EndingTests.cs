@@ -6,39 +6,6 @@ namespace Game.Tests
 {
     public class EndingTests
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
-        static T Find<T>() where T : Object
-        {
-            return Object.FindObjectOfType<T>();
-        }
-
-        static void Room(int episode, bool fresh = true)
-        {
-            if (fresh) Fresh(); else Restart();
-            Boot();
-            DT.IsNewGame = false;
-            DT.LastName = "Kim";
-            DT.UserName = "Mina";
-            DT.Episode = episode;
-            Do("click IntroManager.EnterGame");
-            Do("wait 1");
-            Do("click MainManager.StartBtnClicked");
-            Do("wait 2");
-        }
-
-        static void Next(int lines = 1)
-        {
-            for (int i = 0; i < lines; i++)
-            {
-                Do("click DialogueManager.nextDialogue");
-                Do("wait 1");
-            }
-        }
-
         static CompetitionManager Contest()
         {
             Do("click MyRoomManager.GoSchoolBtnClicked");

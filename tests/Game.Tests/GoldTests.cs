@@ -7,16 +7,6 @@ namespace Game.Tests
 {
     public class GoldTests
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
-        static T Find<T>() where T : UnityEngine.Object
-        {
-            return UnityEngine.Object.FindObjectOfType<T>();
-        }
-
         static void Start(bool room = false)
         {
             Fresh();

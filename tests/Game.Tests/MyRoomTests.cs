@@ -14,16 +14,6 @@ namespace Game.Tests
 {
     public class MyRoomTests
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
-        static T Find<T>() where T : UnityEngine.Object
-        {
-            return UnityEngine.Object.FindObjectOfType<T>();
-        }
-
         // Clock
         static TcpListener server;
         static long serverTime;

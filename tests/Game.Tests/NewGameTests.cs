@@ -6,11 +6,6 @@ namespace Game.Tests
 {
     public class NewGameTests
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
         static void Start(bool fresh = true)
         {
             if (fresh) Fresh(); else Restart();

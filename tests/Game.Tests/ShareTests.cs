@@ -6,19 +6,9 @@ namespace Game.Tests
 {
     public class ShareTests
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
         static MasterPopUpManager MPM
         {
             get { return Singleton<MasterPopUpManager>.Instance; }
-        }
-
-        static T Find<T>() where T : Object
-        {
-            return Object.FindObjectOfType<T>();
         }
 
         static void Start()

@@ -6,16 +6,6 @@ namespace Game.Tests
 {
     public class StoryTests
     {
-        static DataTable DT
-        {
-            get { return Singleton<DataTable>.Instance; }
-        }
-
-        static T Find<T>() where T : Object
-        {
-            return Object.FindObjectOfType<T>();
-        }
-
         static string Text
         {
             get { return Find<StoryObject>().mentBoxLabel.text; }
@@ -23,17 +13,8 @@ namespace Game.Tests
 
         static void Room(int episode, int gold = 0, bool fresh = true)
         {
-            if (fresh) Fresh(); else Restart();
-            Boot();
-            DT.IsNewGame = false;
-            DT.LastName = "Kim";
-            DT.UserName = "Mina";
-            DT.Episode = episode;
+            TestWorld.Room(episode, fresh);
             DT.Competition = 3;
-            Do("click IntroManager.EnterGame");
-            Do("wait 1");
-            Do("click MainManager.StartBtnClicked");
-            Do("wait 2");
             DT.Gold = gold;
         }
 

@@ -51,6 +51,41 @@ namespace Game.Tests
             return answer;
         }
 
+        public static DataTable DT
+        {
+            get { return Singleton<DataTable>.Instance; }
+        }
+
+        public static T Find<T>() where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        /// <summary>Boots a saved game past the prologue at that episode and enters MyRoom from Main.</summary>
+        public static void Room(int episode, bool fresh = true)
+        {
+            if (fresh) Fresh(); else Restart();
+            Boot();
+            DT.IsNewGame = false;
+            DT.LastName = "Kim";
+            DT.UserName = "Mina";
+            DT.Episode = episode;
+            Do("click IntroManager.EnterGame");
+            Do("wait 1");
+            Do("click MainManager.StartBtnClicked");
+            Do("wait 2");
+        }
+
+        /// <summary>Taps through that many story lines.</summary>
+        public static void Next(int lines = 1)
+        {
+            for (int i = 0; i < lines; i++)
+            {
+                Do("click DialogueManager.nextDialogue");
+                Do("wait 1");
+            }
+        }
+
         public static string Scene
         {
             get { return BCSceneManager.Instance.CurrentScene().name; }
