@@ -13,56 +13,11 @@ public class EventDelegate
     public class Parameter
     {
         public UnityEngine.Object obj;
-        public string field;
         public Type expectedType = typeof(void);
 
-        object mValue;
-        bool mHasValue;
-
-        public Parameter()
-        {
-        }
-
-        public Parameter(UnityEngine.Object obj, string field)
-        {
-            this.obj = obj;
-            this.field = field;
-        }
-
-        public Parameter(object val)
-        {
-            value = val;
-        }
-
-        // A fixed value, else the named field or property of obj, else obj itself.
         public object value
         {
-            get
-            {
-                if (mHasValue)
-                {
-                    return mValue;
-                }
-                if (obj != null && !string.IsNullOrEmpty(this.field))
-                {
-                    PropertyInfo p = obj.GetType().GetProperty(this.field, Flags);
-                    if (p != null)
-                    {
-                        return p.GetValue(obj);
-                    }
-                    FieldInfo f = obj.GetType().GetField(this.field, Flags);
-                    if (f != null)
-                    {
-                        return f.GetValue(obj);
-                    }
-                }
-                return obj;
-            }
-            set
-            {
-                mValue = value;
-                mHasValue = true;
-            }
+            get { return obj; }
         }
     }
 
@@ -129,10 +84,6 @@ public class EventDelegate
             if (v == null && type.IsValueType)
             {
                 v = Activator.CreateInstance(type);
-            }
-            else if (v != null && !type.IsInstanceOfType(v) && v is IConvertible)
-            {
-                v = Convert.ChangeType(v, type);
             }
             args[i] = v;
         }

@@ -40,28 +40,15 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        private readonly MonoBehaviour owner;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly string methodName;
         internal bool done;
         private object waitFor;
         private int yieldFrame;
         private float resumeAt;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(IEnumerator routine)
         {
-            this.owner = owner;
-            this.methodName = methodName;
             stack.Push(routine);
-        }
-
-        internal IEnumerator Root
-        {
-            get
-            {
-                IEnumerator[] all = stack.ToArray();
-                return all.Length > 0 ? all[all.Length - 1] : null;
-            }
         }
 
         internal void Stop()

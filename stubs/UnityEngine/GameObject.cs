@@ -193,15 +193,6 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in EngineLoop.AllGameObjects)
-            {
-                if (go.activeInHierarchy && go.name == name) return go;
-            }
-            return null;
-        }
-
         internal void DestroyNow()
         {
             if (destroyed) return;

@@ -26,7 +26,16 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return StartCoroutine(routine, null);
+            Coroutine co = new Coroutine(routine);
+            if (IsDead || !owner.activeInHierarchy)
+            {
+                Debug.LogWarning("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                co.done = true;
+                return co;
+            }
+            routines.Add(co);
+            co.Advance();
+            return co;
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -39,44 +48,7 @@ namespace UnityEngine
             MethodInfo[] methods = FindMethods(GetType(), methodName);
             MethodInfo method = Array.Find(methods, m => m.GetParameters().Length == (value == null ? 0 : 1));
             if (method == null) throw new MissingMethodException(GetType().Name, methodName);
-            IEnumerator routine = (IEnumerator)method.Invoke(this, value == null ? null : new object[] { value });
-            return StartCoroutine(routine, methodName);
-        }
-
-        private Coroutine StartCoroutine(IEnumerator routine, string methodName)
-        {
-            if (routine == null) throw new ArgumentNullException("routine");
-            Coroutine co = new Coroutine(this, routine, methodName);
-            if (IsDead || !owner.activeInHierarchy)
-            {
-                Debug.LogWarning("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-                co.done = true;
-                return co;
-            }
-            routines.Add(co);
-            co.Advance();
-            return co;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in routines.ToArray())
-            {
-                if (co.Root == routine) co.Stop();
-            }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.Stop();
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in routines.ToArray())
-            {
-                if (co.methodName == methodName) co.Stop();
-            }
+            return StartCoroutine((IEnumerator)method.Invoke(this, value == null ? null : new object[] { value }));
         }
 
         public void StopAllCoroutines()
@@ -93,21 +65,6 @@ namespace UnityEngine
         public void CancelInvoke()
         {
             invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            invokes.RemoveAll(i => i.Value == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return invokes.Exists(i => i.Value == methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
 
         // Runs due invokes and resumable coroutines; called once a frame by EngineLoop.

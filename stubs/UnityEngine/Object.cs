@@ -21,11 +21,6 @@ namespace UnityEngine
 
         internal virtual bool IsDead { get { return destroyed; } }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.IsDead;
@@ -135,26 +130,12 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Instantiate((Object)original, null);
-            Transform tr = copy is GameObject g ? g.transform : (copy as Component).transform;
-            tr.localPosition = position;
-            tr.localRotation = rotation;
-            return copy;
-        }
-
         public static Object Instantiate(Object original)
         {
             return Instantiate(original, (Transform)null);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
+        private static Object Instantiate(Object original, Transform parent)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = new Quaternion(0f, 0f, 0f, 1f);
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
-        public Vector3 localEulerAngles;
 
         internal List<Transform> Children { get { return children; } }
 
@@ -38,50 +37,11 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
 
-        public Quaternion rotation
-        {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
-
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public Transform Find(string childName)
-        {
-            foreach (Transform child in children)
-            {
-                if (child.name == childName) return child;
-            }
-            return null;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (parentTransform == null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Add(this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (parentTransform == null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Insert(0, this);
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays)

@@ -30,7 +30,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         internal static readonly Dictionary<string, List<GameObject>> roots = new Dictionary<string, List<GameObject>>();
-        private static string activeScene;
 
         public static void LoadScene(string sceneName)
         {
@@ -57,17 +56,11 @@ namespace UnityEngine.SceneManagement
             List<GameObject> list;
             if (!roots.TryGetValue(sceneName, out list)) roots[sceneName] = list = new List<GameObject>();
             list.Add(root);
-            activeScene = sceneName;
         }
 
         public static Scene GetSceneByName(string sceneName)
         {
             return new Scene { name = sceneName };
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = activeScene };
         }
 
         public static void UnloadSceneAsync(string sceneName)
@@ -81,7 +74,6 @@ namespace UnityEngine.SceneManagement
         internal static void Clear()
         {
             roots.Clear();
-            activeScene = null;
         }
     }
 }
