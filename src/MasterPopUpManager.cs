@@ -299,11 +299,14 @@ public class MasterPopUpManager : Singleton<MasterPopUpManager>
         show(pop);
     }
 
+    /// <summary>
+    /// Queued behind the layers already open (an ending's gift and illustration); otherwise it shows at once.
+    /// </summary>
     public void SpinOffPopUpOpen(int boyIdx, EventDelegate.Callback onOk = null, EventDelegate.Callback onClose = null)
     {
         SpinOffPopUp pop = build<SpinOffPopUp>();
         pop.setSpinOffPopUp(boyIdx, onOk, onClose);
-        show(pop);
+        showWait(pop);
     }
 
     public void DatePopUpOpen(int boyIdx)

@@ -115,8 +115,10 @@ namespace Game.Tests
             Assert.Equal(MyRoomManager.EndingState.Result, DT.EndingState);
             Assert.Equal("Happy Ending with Ahun", Find<StoryManager>().titleLabel.text);
             Next();
-            Do("click ProposePopUp.OnClick");
+            Assert.Null(Find<SpinOffPopUp>());
             Do("click IllustBtnPopUp.EndLayer");
+            Assert.Null(Find<SpinOffPopUp>());
+            Do("click ProposePopUp.OnClick");
             Assert.True(DT.IsNewGame && DT.UserName == "" && DT.Episode == 1 && DT.LikePoint[1] == 0);
             Assert.Equal(MyRoomManager.EndingState.Before, DT.EndingState);
             Assert.True(DT.ItemBuyList.ContainsItem("303001") && DT.ItemBuyList.ContainsItem("603002"));
