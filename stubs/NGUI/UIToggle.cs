@@ -7,6 +7,8 @@ public class UIToggle : MonoBehaviour
     public static UIToggle current;
 
     public int group;
+    // As in NGUI, a toggle saved on turns on when it starts, running its onChange list.
+    public bool startsActive;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     bool mValue;
@@ -50,6 +52,14 @@ public class UIToggle : MonoBehaviour
         finally
         {
             current = previous;
+        }
+    }
+
+    void Start()
+    {
+        if (startsActive)
+        {
+            Set(true);
         }
     }
 

@@ -25,6 +25,8 @@ namespace Player
             return new Def { Comps = comps, Kids = kids, Set = set };
         }
 
+        static readonly int AlbumPages = new RecordManager.RecordData().Dt_MinicutList.Length;
+
         // Scene name -> its root's components (and listed children).
         static readonly Dictionary<string, Def> Scenes = new Dictionary<string, Def>
         {
@@ -66,7 +68,19 @@ namespace Player
             { "HisRoom", D(T(typeof(HisRoomManager))) },
             { "Competition", D(T(typeof(CompetitionManager))) },
             { "Ending", D(T(typeof(EndingManager))) },
-            { "Record", D(T(typeof(RecordManager))) },
+            { "Record", D(T(typeof(RecordManager)), go =>
+                {
+                    // One page tab a page; the first starts on.
+                    RecordManager r = go.GetComponent<RecordManager>();
+                    for (int i = 0; i < AlbumPages; i++)
+                    {
+                        int n = i;
+                        UIToggle t = go.transform.GetChild(i).GetComponent<UIToggle>();
+                        t.group = 9;
+                        t.startsActive = i == 0;
+                        t.onChange.Add(new EventDelegate(() => r.onToggleChange(t.value, n)));
+                    }
+                }, Enumerable.Range(0, AlbumPages).Select(i => new Obj("toggles[" + i + "]", false, typeof(UIToggle))).ToArray()) },
         };
 
         // Clip name -> seconds, and the message its end sends (the animation event).

@@ -137,7 +137,6 @@ namespace Game.Tests
             DT.AlbumUnLock[0, 2] = true;
             Do("click MyRoomManager.GoRecordBtnClicked");
             Do("wait 1");
-            Do("click RecordManager.onToggleChange true 0");
             RecordManager r = Find<RecordManager>();
             Assert.Equal("Ji Hyunho", r.name.text);
             Assert.Equal("picture_p12_1_1_lock", r.pictures[0].sprite2D.name);

@@ -23,8 +23,11 @@ namespace Game.Tests
         public void IllustAndDateCutSharesPayOncePerId()
         {
             Start();
+            DT.AlbumUnLock[1, 0] = true;
+            DT.AlbumUnLock[1, 1] = true;
             Do("click MainManager.RecordBtnClicked");
             Do("wait 1");
+            Do("tap toggles[1]");
             Do("click RecordManager.SpecialDateClick");
             Do("wait 1");
             Do("click SNSImageShare.twitBtnClicked");
@@ -45,7 +48,7 @@ namespace Game.Tests
             Do("click RecordManager.NormalDateClick");
             Do("click SNSImageShare.twitBtnClicked");
             Assert.Equal(40, DT.Gold);
-            Assert.True(DT.SharedIDList.ContainsItem("illust_1twitter") && DT.SharedIDList.ContainsItem("datecut_1twitter"));
+            Assert.True(DT.SharedIDList.ContainsItem("illust_3twitter") && DT.SharedIDList.ContainsItem("datecut_2twitter"));
         }
 
         [Fact]
