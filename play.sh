@@ -4,6 +4,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build Game.sln -v q -nologo >&2
 PORT="${GAME_SERVER_PORT:-5077}"
+export GAME_SERVER_RECORDS="${GAME_SERVER_RECORDS:-$PWD/.gameserver/records.json}"
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --urls "http://127.0.0.1:$PORT" >/dev/null 2>&1 &
 SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT

@@ -20,13 +20,13 @@ public class CouponID
         }
     }
 
-    // From $APP_PACKAGE_NAME.
+    // From $APP_PACKAGE_NAME; only an unset one gets the default.
     public string packageName
     {
         get
         {
             string name = Environment.GetEnvironmentVariable("APP_PACKAGE_NAME");
-            return string.IsNullOrEmpty(name) ? "com.example.datesim" : name;
+            return name ?? "com.example.datesim";
         }
     }
 

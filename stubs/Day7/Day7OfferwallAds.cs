@@ -1,25 +1,45 @@
-// Stand-in for the publisher's Day7OfferwallAds (offerwalls and retention analytics): it prints each call.
+// Stand-in for the publisher's Day7OfferwallAds (offerwalls and retention analytics): each offerwall shown reports one completed offer worth 30 points.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class Day7OfferwallAds : SA.Common.Pattern.Singleton<Day7OfferwallAds>
 {
-    // Points earned on an offerwall; raised only by SimulateOfferwallSuccess.
+    // Points earned on an offerwall.
     public static event Action<int> Event_OfferwallSuccess;
+
+    // Points of the one offer completed on each offerwall shown, and the game seconds it takes.
+    public const int OfferPoints = 30;
+    public const float OfferSeconds = 2f;
 
     public void ShowOfferwallAdpopcorn()
     {
-        Debug.Log("Day7OfferwallAds shows the Adpopcorn offerwall");
+        Show("Adpopcorn");
     }
 
     public void ShowOfferwallTapjoy()
     {
-        Debug.Log("Day7OfferwallAds shows the Tapjoy offerwall");
+        Show("Tapjoy");
     }
 
     public void ShowOfferwall4()
     {
-        Debug.Log("Day7OfferwallAds shows offerwall 4");
+        Show("4");
+    }
+
+    void Show(string wall)
+    {
+        Debug.Log("Day7OfferwallAds shows the offerwall " + wall);
+        StartCoroutine(CompleteOffer());
+    }
+
+    IEnumerator CompleteOffer()
+    {
+        yield return new WaitForSeconds(OfferSeconds);
+        if (Event_OfferwallSuccess != null)
+        {
+            Event_OfferwallSuccess(OfferPoints);
+        }
     }
 
     public void SendRetention(string name)
@@ -35,14 +55,5 @@ public class Day7OfferwallAds : SA.Common.Pattern.Singleton<Day7OfferwallAds>
     public void SendBuy(string name)
     {
         Debug.Log("Day7OfferwallAds.SendBuy " + name);
-    }
-
-    // Test hook: an offerwall reports that the user earned these points.
-    public static void SimulateOfferwallSuccess(int point)
-    {
-        if (Event_OfferwallSuccess != null)
-        {
-            Event_OfferwallSuccess(point);
-        }
     }
 }

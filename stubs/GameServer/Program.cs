@@ -1,4 +1,4 @@
-// Stand-in for the game's time, coupon and event servers: answers their paths (reached through HTTP_PROXY) from data.json.
+// Stand-in for the game's time, coupon and event servers: answers their paths (reached through HTTP_PROXY) from data.json, keeping its records in a file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,9 +14,10 @@ public static class Program
 {
     static JsonArray coupons;
     static JsonArray events;
-    // What each user did during this run: "user\nCODE" used coupons, "user\nevtId" confirmed events.
-    static readonly HashSet<string> usedCoupons = new HashSet<string>();
-    static readonly HashSet<string> confirmedEvents = new HashSet<string>();
+    // What each user did: "user\nCODE" used coupons, "user\nevtId" confirmed events; kept in recordsPath.
+    static HashSet<string> usedCoupons = new HashSet<string>();
+    static HashSet<string> confirmedEvents = new HashSet<string>();
+    static string recordsPath;
     static readonly object gate = new object();
     static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -30,6 +31,15 @@ public static class Program
         JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, readOptions);
         coupons = data["coupons"].AsArray();
         events = data["events"].AsArray();
+
+        // $GAME_SERVER_RECORDS, by default records.json beside this program.
+        recordsPath = Environment.GetEnvironmentVariable("GAME_SERVER_RECORDS") ?? Path.Combine(AppContext.BaseDirectory, "records.json");
+        if (File.Exists(recordsPath))
+        {
+            Dictionary<string, HashSet<string>> records = JsonSerializer.Deserialize<Dictionary<string, HashSet<string>>>(File.ReadAllText(recordsPath));
+            usedCoupons = records["coupons"];
+            confirmedEvents = records["events"];
+        }
 
         WebApplication app = builder.Build();
         app.Use(async (context, next) =>
@@ -92,6 +102,7 @@ public static class Program
             if (step == "use")
             {
                 usedCoupons.Add(key);
+                Save();
                 return Code("Y");
             }
             return Reply(new JsonObject { ["code"] = "NUC", ["data"] = coupon["data"].DeepClone() });
@@ -119,12 +130,21 @@ public static class Program
         return Reply(new JsonObject { ["code"] = "310000", ["data"] = list });
     }
 
+    // Called under gate after each change.
+    static void Save()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(recordsPath)));
+        Dictionary<string, HashSet<string>> records = new Dictionary<string, HashSet<string>> { ["coupons"] = usedCoupons, ["events"] = confirmedEvents };
+        File.WriteAllText(recordsPath, JsonSerializer.Serialize(records));
+    }
+
     // 310000 and the event is no longer listed for this user.
     static IResult ConfirmEvent(HttpRequest request)
     {
         lock (gate)
         {
             confirmedEvents.Add(request.Query["userId"] + "\n" + request.Query["evtId"]);
+            Save();
         }
         return Code("310000");
     }

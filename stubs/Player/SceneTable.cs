@@ -242,6 +242,11 @@ namespace Player
             f["LikeCheckPopUp.Percents"] = new F { Len = 5 };
             f["HisRoomPopUp.itemName"] = new F { Len = 5 };
             f["SpecialEventPopUp.marks"] = new F { Len = 3 };
+            f["PackagePopUp.checkBox"] = new F
+            {
+                Init = (go, i) => go.GetComponent<UIToggle>().onChange.Add(new EventDelegate(() =>
+                    UIToggle.current.GetComponentInParent<PackagePopUp>().setCheckbox(UIToggle.current.value)))
+            };
             f["AnswerBuyPopUp.character"] = new F { Len = 1 };
             f["SpinOffPopUp.character"] = new F { Len = 1 };
             f["RewardLikePopUp.iconItem"] = new F { Off = true };

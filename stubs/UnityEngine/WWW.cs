@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy WWW (UnityEngine): a real HTTP GET through one shared HttpClient that uses $HTTP_PROXY.
+// Stand-in for Unity's legacy WWW (UnityEngine): a real HTTP GET through one shared HttpClient that uses $HTTP_PROXY; with no network, an error.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -18,7 +18,10 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            reply = Get(Client(), url);
+            // As on a device with no network: an error and no text.
+            reply = Application.internetReachability == NetworkReachability.NotReachable
+                ? Task.FromResult(new[] { string.Empty, "Cannot resolve destination host" })
+                : Get(Client(), url);
         }
 
         public string url { get; private set; }

@@ -19,6 +19,7 @@ namespace Game.Tests
             string dir = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
             ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true };
+            info.Environment["GAME_SERVER_RECORDS"] = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "records.json");
             info.ArgumentList.Add(Path.Combine(dir, "stubs/GameServer/bin/Debug/net10.0/GameServer.dll"));
             info.ArgumentList.Add("--urls");
             info.ArgumentList.Add("http://127.0.0.1:0");
@@ -78,7 +79,7 @@ namespace Game.Tests
         {
             Start();
             Singleton<ShopManager>.Instance.BuyComplete("101003");
-            var kinds = new[] { ("GIFT-0000-0000", 600, "101002"), ("FIST-2222-2222", 100, "101003"), ("SPRG-3333-3333", 500, "101016"), ("ESCP-4444-4444", 500, "500001") };
+            var kinds = new[] { ("GIFT-0000-0000", 600, "101002"), ("FIST-2222-2222", 100, "101003"), ("SPRG-3333-3333", 1000, "101016"), ("ESCP-4444-4444", 500, "500001") };
             int used = 0;
             foreach (var (code, gold, item) in kinds)
             {

@@ -66,22 +66,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void InAppAndOfferwallButtonsAloneGrantNothing()
+        public void InAppButtonsGrantNothingAndAnOfferwallPaysItsOffer()
         {
             Start();
             Do("click MainManager.EventBtnClicked");
             int gold = DT.Gold;
-            foreach (string b in new[] { "InAppGold1", "InAppGold2", "InAppGold3", "InAppGold4", "FreeCharge1", "FreeCharge2" })
+            foreach (string b in new[] { "InAppGold1", "InAppGold2", "InAppGold3", "InAppGold4" })
             {
                 Do("click GoldChargePopUp." + b);
             }
             Do("wait 2");
             Assert.Equal(gold, DT.Gold);
             Assert.False(DT.ItemBuyList.ContainsItem("500001"));
+
+            Do("click GoldChargePopUp.FreeCharge1");
+            Do("wait 3");
+            Assert.Equal(gold + Day7OfferwallAds.OfferPoints, DT.Gold);
+            Assert.Equal("+30 Gold", Find<NoticePopUp>().ment.mentLabel.text);
         }
 
         [Fact]
-        public void ReportedPurchasesAndOfferwallPay()
+        public void ReportedPurchasesPay()
         {
             Start(true);
             int gold = DT.Gold;
@@ -91,7 +96,7 @@ namespace Game.Tests
 
             Day7InappManager.SimulatePurchaseSucceed("ilzzinglobal_package_9999");
             Do("wait 1");
-            Assert.Equal(gold + 500 + 1000 - 500, DT.Gold);
+            Assert.Equal(gold + 500 + 1000, DT.Gold);
             foreach (string id in new[] { "302001", "306001", "402001", "406001", "101016" })
             {
                 Assert.True(DT.ItemBuyList.ContainsItem(id), id);
@@ -99,8 +104,6 @@ namespace Game.Tests
             Assert.Equal("101016", DT.CharEquipData[0, ShopManager.ITEMTYPE.set]);
             Assert.False(Find<MyRoomManager>().packageBtn.activeSelf);
 
-            Day7OfferwallAds.SimulateOfferwallSuccess(35);
-            Assert.Equal(gold + 1035, DT.Gold);
         }
 
         [Fact]

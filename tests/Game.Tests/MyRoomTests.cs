@@ -108,7 +108,7 @@ namespace Game.Tests
         {
             MyRoomManager room = Room(0, true);
             Assert.Equal(new[] { "pkg_1", "pkg_2" }, UnityEngine.Object.FindObjectsOfType<PackagePopUp>().Select(p => p.packageID).OrderBy(s => s));
-            Do("click PackagePopUp.setCheckbox true");
+            Do("tap checkBox");
             Do("click PackagePopUp.buyBtnClick");
             Do("wait 1");
             Assert.False(DT.ItemBuyList.ContainsItem("500001"));
