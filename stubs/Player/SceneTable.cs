@@ -25,6 +25,17 @@ namespace Player
             return new Def { Comps = comps, Kids = kids, Set = set };
         }
 
+        // Page tabs of one group: a change calls change(value, index), as the scene wires them.
+        static void Tabs(UIToggle[] tabs, int group, Action<bool, int> change)
+        {
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                int n = i;
+                tabs[i].group = group;
+                tabs[i].onChange.Add(new EventDelegate(() => change(tabs[n].value, n)));
+            }
+        }
+
         static readonly int AlbumPages = new RecordManager.RecordData().Dt_MinicutList.Length;
 
         // Scene name -> its root's components (and listed children).
@@ -57,10 +68,9 @@ namespace Player
             { "Date", D(T(typeof(DateManager)), go =>
                 {
                     DateManager d = go.GetComponent<DateManager>();
-                    for (int i = 0; i < d.toggles.Length; i++)
+                    Tabs(d.toggles, 8, d.onToggleChange);
+                    for (int i = 0; i < d.Boy.Length; i++)
                     {
-                        int n = i;
-                        d.toggles[i].onChange.Add(new EventDelegate(() => d.onToggleChange(d.toggles[n].value, n)));
                         d.Boy[i].transform.SetParent(d.right, false);
                     }
                     d.cost.transform.SetParent(d.button.buyBtn.transform, false);
@@ -71,15 +81,9 @@ namespace Player
             { "Record", D(T(typeof(RecordManager)), go =>
                 {
                     // One page tab a page; the first starts on.
-                    RecordManager r = go.GetComponent<RecordManager>();
-                    for (int i = 0; i < AlbumPages; i++)
-                    {
-                        int n = i;
-                        UIToggle t = go.transform.GetChild(i).GetComponent<UIToggle>();
-                        t.group = 9;
-                        t.startsActive = i == 0;
-                        t.onChange.Add(new EventDelegate(() => r.onToggleChange(t.value, n)));
-                    }
+                    UIToggle[] tabs = go.GetComponentsInChildren<UIToggle>(true);
+                    Tabs(tabs, 9, go.GetComponent<RecordManager>().onToggleChange);
+                    tabs[0].startsActive = true;
                 }, Enumerable.Range(0, AlbumPages).Select(i => new Obj("toggles[" + i + "]", false, typeof(UIToggle))).ToArray()) },
         };
 
@@ -232,7 +236,7 @@ namespace Player
                 }
             };
             f["GoldChargePopUp.DeActives"] = new F { Len = 0 };
-            f["DateManager.toggles"] = new F { Len = 5, Init = (go, i) => go.GetComponent<UIToggle>().group = 8 };
+            f["DateManager.toggles"] = new F { Len = 5 };
             f["DateManager.places"] = new F { Len = 2 };
             f["DateManager.Boy"] = new F { Len = 5, Init = (go, i) => go.GetComponent<Character>().chIdx = i + 1 };
             f["HisRoomManager.Items"] = new F { Len = 2 };
