@@ -231,11 +231,9 @@ public class DialogueManager : MonoBehaviour {
 				int.Parse(Dialogue[dIdx].Ment_Detail_2),
 				int.Parse(Dialogue[dIdx].Ment_Detail_3)
 			};
-			// maxIdx ends as the index of the last entry that beats the first entry's value, not
-			// strictly the largest. The comparison is against maxIdx itself, which is an index
-			// (0..2), not against a point value.
+			// maxIdx ends as the index of the first entry with the largest point value.
 			for (int i = 0; i < choiceArray.Length; i++) {
-				if (choiceArray[i] > maxIdx) {
+				if (choiceArray[i] > choiceArray[maxIdx]) {
 					maxIdx = i;
 				}
 			}
@@ -480,15 +478,17 @@ public class DialogueManager : MonoBehaviour {
 		}
 		else if (direction.Contains(DIRECT.date_choice.ToString()))
 		{
+			// ChoiceDate releases the lock before moving on; a choice it opens keeps its own lock.
 			ChoiceDate(idx);
+			return;
 		}
 		else
 		{
 			Debug.LogError("DialogueManager UserChoice error. Not choice : " + direction);
 		}
 		
-		// The lock is released for every outcome, including the error path, so the story cannot
-		// stay frozen.
+		// The lock is released for every other outcome, including the error path, so the story
+		// cannot stay frozen.
 		dialogueLock=false;
 	}
 

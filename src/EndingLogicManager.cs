@@ -40,18 +40,18 @@ public class EndingLogicManager{
 		// The last index is the normal ending; any lower index is a boy ending. Out-of-range
 		// indexes do nothing. With six entries, 0 to 4 go to BoyEnd and 5 goes to NormalEnd.
 		if(eIdx < EndingXml.Length - 1) { BoyEnd(eIdx, isAlbum); }
-		else if(eIdx == EndingXml.Length - 1) { NormalEnd(); }
+		else if(eIdx == EndingXml.Length - 1) { NormalEnd(isAlbum); }
 	}
 	
-	private void NormalEnd()
+	private void NormalEnd(bool isAlbum = false)
 	{
 		
 		DataTable.StoryXmlPath = CommonEndingPath + EndingXml[EndingXml.Length - 1];
 
 		DialogueManager.OnEndDialogue += delegate {
 			Singleton<MasterPopUpManager>.Instance.IllustBtnPopUpOpen(EndingIllust[EndingIllust.Length - 1],delegate {
-				// Progress is reset only after the player closes the final illustration popup.
-				clearData();
+				// Progress is reset only after the player closes the final illustration popup, and not on an album replay.
+				if (!isAlbum) { clearData(); }
 			});
 		};
 

@@ -214,9 +214,8 @@ public class MainManager : BCScene
         if(Singleton<TimeManager>.Instance.isSuccess)
         {
             DateTime now = Singleton<TimeManager>.Instance.Now;
-            // Compares day-of-year only, so the same date in different years counts as the same
-            // day.
-            if(now.DayOfYear!=Singleton<DataTable>.Instance.EventLastTime.DayOfYear)
+            // Compares the calendar date, year included.
+            if(now.Date!=Singleton<DataTable>.Instance.EventLastTime.Date)
             {
                 //다른 날.
                 Singleton<DataTable>.Instance.IsEventCheck = false;

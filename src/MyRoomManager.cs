@@ -256,9 +256,8 @@ public class MyRoomManager : BCScene {
 		if(Singleton<TimeManager>.Instance.isSuccess)
 		{
 			DateTime now = Singleton<TimeManager>.Instance.Now;
-			// Compares only the day of year, so the same calendar date in a different year gives
-			// no reward.
-			if(now.DayOfYear != Singleton<DataTable>.Instance.LastTime.DayOfYear)
+			// Compares the calendar date, year included.
+			if(now.Date != Singleton<DataTable>.Instance.LastTime.Date)
 			{
 				//날짜 지나면 초기화
 				Singleton<DataTable>.Instance.IsPackageCheck.delete();

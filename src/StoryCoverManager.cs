@@ -91,10 +91,9 @@ public class StoryCoverManager : BCScene
         "date_choiseunghyun","date_jungjisung"};
 
     /// <summary>
-    /// Indexed by CoverType, so it needs an entry per type: SpinOff (4) and Ending (5) need indexes
-    /// 4 and 5, but only five sounds exist.
+    /// Indexed by CoverType, so it needs an entry per type, Ending (5) last.
     /// </summary>
-    private readonly string[] sound = { "e_episode", "e_alarm_date", "e_alarm_competiton", "e_alarm_spinoff", "e_episode" };
+    private readonly string[] sound = { "e_episode", "e_alarm_date", "e_alarm_competiton", "e_alarm_spinoff", "e_episode", "e_episode" };
     void Start()
     {
         Singleton<MasterPopUpManager>.Instance.setTopUI(false, false, false, false);
