@@ -54,6 +54,8 @@ public class EquipItemManager : MonoBehaviour
 		ItemPriceLabel.text = ((int)price).ToString();
 		ItemSprite.spriteName = spriteName;
 		ItemSprite.MakePixelPerfect();
+		// Shows the atlas sprite again in case the Sprite overload hid it.
+		ItemSprite.gameObject.SetActive(true);
 		// Clears the other sprite so the previous item's image is not left visible.
 		if (Item2DSprite != null) Item2DSprite.sprite2D = null;
 	}

@@ -167,7 +167,7 @@ public class GoldEventPopUp : BCLayer
 
         // Copies only the sprite's rectangle out of its texture so the post carries just this
         // image. GetPixels needs a readable texture.
-        Texture2D originalImgPNG = new Texture2D((int)sprite.rect.width, (int)sprite.rect.height);
+        Texture2D originalImgPNG = new Texture2D((int)sprite.textureRect.width, (int)sprite.textureRect.height);
         Color[] data = sprite.texture.GetPixels((int)sprite.textureRect.x,
                                       (int)sprite.textureRect.y,
                                       (int)sprite.textureRect.width,
@@ -176,6 +176,7 @@ public class GoldEventPopUp : BCLayer
         originalImgPNG.SetPixels(data);
         originalImgPNG.Apply();
         Singleton<TwitterManager>.Instance.TwitterPostSend(String.Format(TransLanguageManager.Instance.getTranslateText("SHARE-MENT_3"), str), originalImgPNG);
+        UnityEngine.Object.Destroy(originalImgPNG);
         #endregion
 
         #endregion

@@ -47,15 +47,16 @@ public class SNSImageShare : MonoBehaviour
 
     public virtual void twitBtnClicked()
     {
-        // Lock blocks double taps; it is released only by OnTwitterAuth or OnTwitterPost.
+        // Lock blocks double taps; it is released by OnTwitterAuth, OnTwitterPost or a cancelled
+        // permission prompt.
         if(twitBtnLock == false)
         {
             twitBtnLock = true;
             if (!Day7AdPlugin.AndroidInterface.checkPermission(Day7AdPlugin.PERMISSION.WRITE_EXTERNAL_STORAGE))
             {
                 // Without storage permission, ask first; shareTw requests it and then shares.
-                // Cancel passes null and leaves twitBtnLock set.
-                MasterPopUpManager.Instance.OkCancelPopOpen(Localization.Get("Permission_Title", true) + "\n\n" + Localization.Get("Permission_Ment", true) + "\n\n" + Localization.Get("Permission_StorageSpace", true), string.Empty, "ok", "cancel", shareTw, null);
+                // Cancel releases twitBtnLock.
+                MasterPopUpManager.Instance.OkCancelPopOpen(Localization.Get("Permission_Title", true) + "\n\n" + Localization.Get("Permission_Ment", true) + "\n\n" + Localization.Get("Permission_StorageSpace", true), string.Empty, "ok", "cancel", shareTw, delegate { twitBtnLock = false; });
             }
             else
             {
@@ -290,11 +291,8 @@ public class SNSImageShare : MonoBehaviour
 
         Texture2D t_Tex = Image.texture;
         t_Tex.Apply();
+        // The texture belongs to the bundle's sprite, so it is not destroyed here.
         TwitterManager.Instance.TwitterPostSend(message, t_Tex);
-
-        // Destroys the sprite's bundle texture just after posting, so the sprite cannot be shown
-        // again.
-        Destroy(t_Tex);
 
     }
 

@@ -153,7 +153,7 @@ public class ShopManager : Singleton<ShopManager>
 		case 0:							
 			// An item whose heroine image is "0" is still written to the saved data, but nothing
 			// is drawn.
-			if (Instance.ShopItemData[id].equipImg_w != "0" && mainCharacters[chId].Count > 0)
+			if (Instance.ShopItemData[id].equipImg_w != "0")
 			{			
 				// A set replaces every other slot, and any other part removes the set. These calls
 				// use the default isSave, so the cleared slots are saved as "0" even when this
@@ -303,7 +303,8 @@ public class ShopManager : Singleton<ShopManager>
 		{
 			ITEMTYPE bodyPart = (ITEMTYPE)i;
 			string itemID = DataTable.Instance.CharEquipData[c.chIdx, (ITEMTYPE)i];
-			if (itemID != "0")
+			// "0", an empty slot or an ID missing from the item data draws the default part.
+			if (Instance.ShopItemData.ContainsKey(itemID))
 			{						
 				if (c.chIdx > 0)
 				{

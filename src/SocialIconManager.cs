@@ -123,9 +123,11 @@ public class SocialIconManager : Singleton<SocialIconManager>
 		}
 
 		// Gold is paid only while the type's key is unset. A type with no case here keeps reward_
-		// at 0 and pays nothing.
+		// at 0 and pays nothing. The key is saved at once so a second tap before the payment pays
+		// nothing.
 		if(reward_ != 0 && !Prefs.Load<bool>(typeKey))
 		{
+			Prefs.Save<bool>(typeKey, true);
 			StartCoroutine (SocialEventJoin (_type, reward_));
 		}
 	}
@@ -158,8 +160,8 @@ public class SocialIconManager : Singleton<SocialIconManager>
 			GoldManager.gainGold (_reward, true);
 			break;
 		}
-		// Saving the key after paying makes this reward one-time; the buttons then refresh their
-		// markers.
+		// The key, already saved in SnsResult, makes this reward one-time; the buttons then refresh
+		// their markers.
 		Prefs.Save<bool>(_typeKeyTemp, true);
 		for(int i = 0; i<socialIcon.Length; i++)
 		{

@@ -31,6 +31,9 @@ namespace Game.Tests
             Do("click RecordManager.SpecialDateClick");
             Do("wait 1");
             Do("click SNSImageShare.twitBtnClicked");
+            Do("tap cancelBtn");
+            Do("wait 0.5");
+            Do("click SNSImageShare.twitBtnClicked");
             Do("tap okBtn");
             Assert.Equal(20, DT.Gold);
             Assert.Contains("You got 20 gold for sharing!", Do("show"));
