@@ -14,6 +14,7 @@ public class NoticePopUp : BCLayer
     }
     public void screenTouch()
     {
+        StopAllCoroutines();
         EndLayer();
     }
     System.Collections.IEnumerator AutoClose(float time)
@@ -24,8 +25,7 @@ public class NoticePopUp : BCLayer
 
     void OnEnable()
     {
-        // Started by name, so it runs on every enable; a touch before it fires also calls
-        // EndLayer, giving two EndLayer calls.
+        // Started by name, so it runs on every enable; a touch before it fires stops it.
         StartCoroutine("AutoClose", 2f);        
         AudioController.Play("e_tip_popup");
     }

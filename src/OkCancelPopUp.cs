@@ -54,8 +54,7 @@ public class OkCancelPopUp : BCLayer
         }
             
         
-        // Null leaves the earlier callback in place, so a reused dialog may keep a previous
-        // handler.
+        // Null leaves the callback unset; closePopUP clears both for a reused dialog.
         if(okDel != null)
         {
             OnOk = okDel;
@@ -71,6 +70,7 @@ public class OkCancelPopUp : BCLayer
         }
 
 
+        cancelBtn.onClick.Clear();
         cancelBtn.onClick.Add(new EventDelegate(Cancel)); // Send OnCancel to OnClose;
 
         if(gBar != null)
@@ -135,8 +135,10 @@ public class OkCancelPopUp : BCLayer
             OnClose = null;
         }
 
-        // Only ok listeners are cleared; cancel listeners added by the first overload build up
-        // when isDontDestroy reuses the object.
+        // A reused dialog (isDontDestroy) starts without this use's callbacks. Only ok listeners
+        // are cleared here; the first overload clears cancel listeners before adding its own.
+        OnOk = null;
+        OnCancel = null;
         okBtn.onClick.Clear();
         if (cautionLabel != null)
         {

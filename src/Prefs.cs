@@ -73,7 +73,8 @@ public class Prefs
 			return (T)(object)int.Parse (loadValue);
 		} else if (typeof(T).Equals (typeof(int[]))) {
 			string loadValue = EncryptedPlayerPrefs.GetString (name);
-			string[] values = Regex.Split (loadValue, split);
+			// An empty array is stored as an empty string.
+			string[] values = loadValue == string.Empty ? new string[0] : Regex.Split (loadValue, split);
 
 			int[] intValues = new int[values.Length];
 			for (int i = 0; i < values.Length; i++) {
@@ -95,7 +96,8 @@ public class Prefs
 			return (T)(object)bool.Parse (loadValue);
 		} else if (typeof(T).Equals (typeof(bool[]))) {
 			string loadValue = EncryptedPlayerPrefs.GetString (name);
-			string[] values = Regex.Split (loadValue, split);
+			// An empty array is stored as an empty string.
+			string[] values = loadValue == string.Empty ? new string[0] : Regex.Split (loadValue, split);
 
 			bool[] boolValues = new bool[values.Length];
 			for (int i = 0; i < values.Length; i++) {

@@ -13,6 +13,7 @@ public class TransLanguage : MonoBehaviour {
     [HideInInspector]
     public Font[] font = new Font[5];
     public string TextKey = string.Empty;
+    private bool isSet = false;
 
     public class TranslateData
     {
@@ -26,12 +27,12 @@ public class TransLanguage : MonoBehaviour {
     }
 
     /// <summary>
-    /// Subscribes while enabled and reapplies only if the language changed while the object was
-    /// disabled.
+    /// Subscribes while enabled; applies on the first enable and reapplies only if the language
+    /// changed while the object was disabled.
     /// </summary>
     void OnEnable () {
         TransLanguageManager.Instance.OnGlobalLanguageChange += setLanguage;
-        if (Language != TransLanguageManager.Instance.GlobalLanguage)
+        if (!isSet || Language != TransLanguageManager.Instance.GlobalLanguage)
         {
             setLanguage(TransLanguageManager.Instance.GlobalLanguage);
         }
@@ -48,6 +49,7 @@ public class TransLanguage : MonoBehaviour {
     public void setLanguage(TransLanguageManager.LanguageType langType)
     {
         Language = langType;
+        isSet = true;
 
         // The font array needs an entry for every LanguageType value.
         textLabel.font = font[(int)Language];

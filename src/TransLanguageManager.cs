@@ -218,7 +218,7 @@ public class TransLanguageManager : MonoBehaviour {
                 case SystemLanguage.Chinese:
                 case SystemLanguage.ChineseTraditional:
                     {
-                        globalLanguage = LanguageType.THA;
+                        globalLanguage = LanguageType.CHN;
                     }break;
                 case SystemLanguage.ChineseSimplified:
                     {

@@ -222,10 +222,11 @@ public class baseManager : BCScene {
         fadeObj.GetComponent<UISprite>().alpha = 0;
         fadeObj.SetActive(true);
         TweenAlpha.Begin(fadeObj, fadeDuration * 2, 1f, 0);
-        fadeObj.GetComponent<TweenAlpha>().onFinished.Add(new EventDelegate(() =>
+        EventDelegate onEnd = null;
+        fadeObj.GetComponent<TweenAlpha>().onFinished.Add(onEnd = new EventDelegate(() =>
         {
             fadeObj.SetActive(false);
-            fadeObj.GetComponent<TweenAlpha>().RemoveOnFinished(null);
+            fadeObj.GetComponent<TweenAlpha>().RemoveOnFinished(onEnd);
         }));
     }
 
@@ -234,10 +235,11 @@ public class baseManager : BCScene {
         fadeObj.GetComponent<UISprite>().alpha = 1;
         fadeObj.SetActive(true);
         TweenAlpha.Begin(fadeObj, fadeDuration * 2, 0.001f, 0);
-        fadeObj.GetComponent<TweenAlpha>().onFinished.Add(new EventDelegate(() =>
+        EventDelegate onEnd = null;
+        fadeObj.GetComponent<TweenAlpha>().onFinished.Add(onEnd = new EventDelegate(() =>
         {
             fadeObj.SetActive(false);
-            fadeObj.GetComponent<TweenAlpha>().RemoveOnFinished(null);
+            fadeObj.GetComponent<TweenAlpha>().RemoveOnFinished(onEnd);
         }));
     }
 

@@ -51,11 +51,18 @@ namespace SaveDataType
         }
 
         /// <summary>
-        /// Appends "row_col" for the changed cell to the running list and rewrites the whole list
-        /// under _key. Each call adds one entry.
+        /// Appends "row_col" for a cell set true to the running list, or drops it for a cell set
+        /// false, and rewrites the whole list under _key.
         /// </summary>
         private void save( int row, int col )
         {
+            if( !_data[row, col] )
+            {
+                trueList = string.Join("*", Array.FindAll(trueList.Split('*'), s => s != row + "_" + col));
+                MD5Prefs.mSetString(_key, trueList);
+                return;
+            }
+
             StringBuilder builder = new StringBuilder();
             // Without this check the first entry would start with a '*' separator.
             if( trueList != string.Empty )

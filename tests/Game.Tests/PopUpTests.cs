@@ -28,5 +28,27 @@ namespace Game.Tests
             Assert.False(mpm.nowpop.gameObject.activeSelf);
             Assert.Equal(0, main.GetLayerCount());
         }
+
+        [Fact]
+        public void KeptDialogShownAgainRunsNoEarlierCallback()
+        {
+            Fresh();
+            Boot();
+            Do("click IntroManager.EnterGame");
+            Do("wait 1");
+            int oks = 0;
+            Singleton<MasterPopUpManager>.Instance.OkCancelPopOpen("Sure?", "", "", "", () => oks++, null, false, true);
+            OkCancelPopUp pop = (OkCancelPopUp)Singleton<MasterPopUpManager>.Instance.nowpop;
+            Do("tap okBtn");
+            Do("wait 0.5");
+            Assert.Equal(1, oks);
+            Assert.False(pop.gameObject.activeSelf);
+            pop.setChoicePopUP("Again?", "", "", "", null, null);
+            Object.FindObjectOfType<MainManager>().AddLayer(pop);
+            Do("tap okBtn");
+            Do("wait 0.5");
+            Assert.Equal(1, oks);
+            Assert.False(pop.gameObject.activeSelf);
+        }
     }
 }

@@ -17,6 +17,8 @@ namespace Game.Tests
             album.load();
             album[2, 1] = true;
             album[4, 0] = true;
+            album[3, 2] = true;
+            album[3, 2] = false;
 
             TestWorld.Restart();
             stringSingleList boughtAgain = new stringSingleList("ItemBuyList");
@@ -30,6 +32,18 @@ namespace Game.Tests
             Assert.True(albumAgain[2, 1]);
             Assert.True(albumAgain[4, 0]);
             Assert.False(albumAgain[2, 0]);
+            Assert.False(albumAgain[3, 2]);
+        }
+
+        [Fact]
+        public void EmptyArraysComeBackEmpty()
+        {
+            TestWorld.Fresh();
+            TestWorld.Boot();
+            Prefs.Save<int[]>("counts", new int[0]);
+            Prefs.Save<bool[]>("flags", new bool[0]);
+            Assert.Empty(Prefs.Load<int[]>("counts"));
+            Assert.Empty(Prefs.Load<bool[]>("flags"));
         }
     }
 }

@@ -76,5 +76,38 @@ namespace Game.Tests
             t.setText("COMMON_BACK");
             Assert.Equal("Back", label.text);
         }
+
+        [Fact]
+        public void ChineseDeviceSelectsTheChineseTables()
+        {
+            Fresh();
+            System.Environment.SetEnvironmentVariable("DEVICE_LANGUAGE", "ChineseTraditional");
+            try
+            {
+                Boot();
+                Assert.Equal("global/data/CHN/", TransLanguageManager.dataPath);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("DEVICE_LANGUAGE", null);
+            }
+        }
+
+        [Fact]
+        public void UnityLabelFirstEnabledInKoreanTakesItsText()
+        {
+            Fresh();
+            Boot();
+            TransLanguageManager.Instance.GlobalLanguage = TransLanguageManager.LanguageType.KOR;
+            // No Korean table ships; one row stands in for it.
+            TransLanguageManager.Instance.textDataTable.Add("COMMON_OK", new TransLanguage.TranslateData { key = "COMMON_OK", text = "OK" });
+            GameObject go = new GameObject("label");
+            go.SetActive(false);
+            UnityEngine.UI.Text text = go.AddComponent<UnityEngine.UI.Text>();
+            go.AddComponent<TransLanguage>().TextKey = "COMMON_OK";
+            go.SetActive(true);
+            Assert.Equal("OK", text.text);
+            TransLanguageManager.Instance.GlobalLanguage = TransLanguageManager.LanguageType.ENG;
+        }
     }
 }

@@ -162,6 +162,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StoryFadesLeaveTheCoverUpWhenTheEpisodeEnds()
+        {
+            Room(4);
+            Play(1);
+            Do("wait 2");
+            Next();
+            Do("wait 2");
+            Next();
+            Do("wait 0.3");
+            Assert.Equal("MyRoom", Scene);
+            Assert.True(baseManager.fadeObj.activeSelf);
+        }
+
+        [Fact]
         public void CutPopupsAndIllustrationLetTheStoryGoOn()
         {
             string[] after = { "What are you looking at?", "Let's go again.", "Who wrote it?" };
