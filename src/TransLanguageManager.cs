@@ -209,7 +209,7 @@ public class TransLanguageManager : MonoBehaviour {
             {
                 case SystemLanguage.Korean:
                     {
-                        globalLanguage = LanguageType.ENG;
+                        globalLanguage = LanguageType.KOR;
                     }break;
                 case SystemLanguage.Japanese:
                     {

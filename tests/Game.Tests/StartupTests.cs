@@ -77,15 +77,17 @@ namespace Game.Tests
             Assert.Equal("Back", label.text);
         }
 
-        [Fact]
-        public void ChineseDeviceSelectsTheChineseTables()
+        [Theory]
+        [InlineData("ChineseTraditional", "CHN")]
+        [InlineData("Korean", "KOR")]
+        public void DeviceLanguageSelectsItsTables(string device, string tables)
         {
             Fresh();
-            System.Environment.SetEnvironmentVariable("DEVICE_LANGUAGE", "ChineseTraditional");
+            System.Environment.SetEnvironmentVariable("DEVICE_LANGUAGE", device);
             try
             {
                 Boot();
-                Assert.Equal("global/data/CHN/", TransLanguageManager.dataPath);
+                Assert.Equal("global/data/" + tables + "/", TransLanguageManager.dataPath);
             }
             finally
             {
