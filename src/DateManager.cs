@@ -66,13 +66,13 @@ public class DateManager : BCScene
 		Singleton<MasterPopUpManager>.Instance.setTopUI(true, true, true);
 		
 		// 활성화 되어있는 토글을 반대로 만든다.
-		TweenPosition pos = toggles[DateManager.page].GetComponent<TweenPosition>();
+		TweenPosition pos = toggles[page].GetComponent<TweenPosition>();
 		Vector3 tmp = pos.from;
 		pos.from = pos.to;
 		pos.to = tmp;
 		// Setting value raises onToggleChange, which calls setPage with the saved static page; the
 		// page survives scene reloads.
-		toggles[DateManager.page].value = true;
+		toggles[page].value = true;
 
 		AudioController.PlayMusic("bgm_coupleroom");
 	}
@@ -107,7 +107,7 @@ public class DateManager : BCScene
 		// 각 페이지의 코디아이템 정보를 가져온다.
 		// == === === === === === === === === == //
 
-		coupleItem = Singleton<ShopManager>.Instance.getShopItemData[Singleton<ShopManager>.Instance.CoupleSetInfo[DateManager.page].ID];
+		coupleItem = Singleton<ShopManager>.Instance.getShopItemData[Singleton<ShopManager>.Instance.CoupleSetInfo[page].ID];
 
 		// == === === === === === === === === == //
 		// Couple Item
@@ -226,7 +226,7 @@ public class DateManager : BCScene
 		}
 
 		// 동일 보이와 여친 소개팅 핑크빛 모드 정보를 갖기위해 무조건 설정
-		Singleton<DataTable>.Instance.NowCoupleBoy = (DateManager.page + 1);
+		Singleton<DataTable>.Instance.NowCoupleBoy = (page + 1);
 
 		Singleton<ShopManager>.Instance.CoupleEquipItem(0, (page + 1), coupleItem.ID, delegate
 		{
@@ -259,15 +259,15 @@ public class DateManager : BCScene
 
 	void setCharColor(Color c)
 	{
-		UI2DSprite[] ary1 = Heroine.GetComponentsInChildren<UI2DSprite>();
-		foreach (UI2DSprite v in ary1)
+		UI2DSprite[] heroineSprites = Heroine.GetComponentsInChildren<UI2DSprite>();
+		foreach (UI2DSprite sprite in heroineSprites)
 		{
-			v.color = c;
+			sprite.color = c;
 		}
-		UI2DSprite[] ary2 = boy.GetComponentsInChildren<UI2DSprite>();
-		foreach (UI2DSprite v in ary2)
+		UI2DSprite[] boySprites = boy.GetComponentsInChildren<UI2DSprite>();
+		foreach (UI2DSprite sprite in boySprites)
 		{
-			v.color = c;
+			sprite.color = c;
 		}
 	}
 	#endregion
@@ -378,15 +378,16 @@ public class DateManager : BCScene
 
 		// 파티클 프리팹을 로드하는 함수 ----------------------------//
 
-		Transform T = Resources.Load<Transform>("Particle/heart");
-		Vector3 pos = T.localPosition;
-		Quaternion rot = T.localRotation;
-		Vector3 scale = T.localScale;
-		Transform P = Instantiate<Transform>(T);
-		P.parent = ParticlePos;
-		P.localPosition = pos;
-		P.localRotation = rot;
-		P.localScale = scale;
+		Transform prefab = Resources.Load<Transform>("Particle/heart");
+		Vector3 pos = prefab.localPosition;
+		Quaternion rot = prefab.localRotation;
+		Vector3 scale = prefab.localScale;
+		Transform particle = Instantiate<Transform>(prefab);
+		particle.parent = ParticlePos;
+		particle.localPosition = pos;
+		particle.localRotation = rot;
+		particle.localScale = scale;
+
 
 		AudioController.Play("e_lookchange");
 

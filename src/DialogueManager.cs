@@ -78,19 +78,19 @@ public class DialogueManager : MonoBehaviour {
 		public string BgImg = string.Empty;
 		public RestoreChoice() 
 		{
-			this.StoryXml = string.Empty;
-			this.ChoiceNum = -1;
-			this.DialogueIdx = -1;
-			this.Bgm = string.Empty;
-			this.BgImg = string.Empty;
+			StoryXml = string.Empty;
+			ChoiceNum = -1;
+			DialogueIdx = -1;
+			Bgm = string.Empty;
+			BgImg = string.Empty;
 		}
 		public RestoreChoice(string _StoryXml, int _ChoiceNum, int _DialogueIdx, string _Bgm, string _BgImg)
 		{
-			this.StoryXml = _StoryXml;
-			this.ChoiceNum = _ChoiceNum;
-			this.DialogueIdx = _DialogueIdx;
-			this.Bgm = _Bgm;
-			this.BgImg = _BgImg;
+			StoryXml = _StoryXml;
+			ChoiceNum = _ChoiceNum;
+			DialogueIdx = _DialogueIdx;
+			Bgm = _Bgm;
+			BgImg = _BgImg;
 		}
 	}
 	private RestoreChoice restoreInfo;
@@ -194,11 +194,11 @@ public class DialogueManager : MonoBehaviour {
 
 
 				// 선택지이면 대화창을 표시하지 않음
-				bool dlgNotView = ((tempDirect1 != DIRECT.ph_talk) && (tempDirect1 != DIRECT.choice)  && (tempDirect1 != DIRECT.date_choice) && (tempDirect1 != DIRECT.answer) && 
+				bool showDialogueBox = ((tempDirect1 != DIRECT.ph_talk) && (tempDirect1 != DIRECT.choice)  && (tempDirect1 != DIRECT.date_choice) && (tempDirect1 != DIRECT.answer) && 
 				                  (tempDirect2 != DIRECT.ph_talk) && (tempDirect2 != DIRECT.choice) && (tempDirect2 != DIRECT.date_choice) && (tempDirect2 != DIRECT.answer));
 
 
-				if(dlgNotView)
+				if(showDialogueBox)
 				{
 					//기본 대화
 					setDialogueBox(Dialogue[dIdx].Name, Dialogue[dIdx].Ment1, Dialogue[dIdx].Face1, Dialogue[dIdx].Ch_Id, Dialogue[dIdx].Ch_Position);
@@ -241,9 +241,9 @@ public class DialogueManager : MonoBehaviour {
 			// The next line's Ch_Id marks whose affection the choice affects. A choice line
 			// therefore must never be the last line of the story, or this indexing goes out of
 			// range.
-			int fallbonus = Dialogue[dIdx + 1].Ch_Id;
+			int targetChIdx = Dialogue[dIdx + 1].Ch_Id;
 
-			obj.choice.setChoice3(Dialogue[dIdx].Ment1, Dialogue[dIdx].Ment2, Dialogue[dIdx].Ment3, maxIdx, fallbonus);
+			obj.choice.setChoice3(Dialogue[dIdx].Ment1, Dialogue[dIdx].Ment2, Dialogue[dIdx].Ment3, maxIdx, targetChIdx);
 			obj.choice.del = ChoiceNormal;
 			obj.choice.gameObject.SetActive(true);
 			break;
@@ -308,7 +308,7 @@ public class DialogueManager : MonoBehaviour {
 			obj.DialoguePanel.GetComponent<Animator>().PlayInFixedTime("ClassDoorOpen");
 			// The character is hidden and then shown again after 0.1 seconds so it does not appear
 			// under the door animation's first frames.
-			delayExcute(delegate
+			delayExecute(delegate
 				{
 					obj.Character.gameObject.SetActive(true);
 				} , 0.1f);
@@ -318,7 +318,7 @@ public class DialogueManager : MonoBehaviour {
 			{
 				obj.Character.gameObject.SetActive(false);
 				obj.DialoguePanel.GetComponent<Animator>().PlayInFixedTime("ElevatorOpen");
-				delayExcute(delegate
+				delayExecute(delegate
 					{
 						obj.Character.gameObject.SetActive(true);
 					} , 0.1f);
@@ -494,7 +494,7 @@ public class DialogueManager : MonoBehaviour {
 
 	public void ChoiceNormal(int idx)
 	{
-		string[] ment = new string[]
+		string[] likePoints = new string[]
 		{
 			Dialogue [dIdx].Ment_Detail_1,
 			Dialogue [dIdx].Ment_Detail_2,
@@ -503,7 +503,7 @@ public class DialogueManager : MonoBehaviour {
 
 		// Ch_Id - 2 maps the character id to a LikePoint slot. For example, Ch_Id 3 gives slot 1.
 		int index = Dialogue[dIdx + 1].Ch_Id - 2;
-		Singleton<DataTable>.Instance.LikePoint.addPoint(index, int.Parse(ment[idx]));
+		Singleton<DataTable>.Instance.LikePoint.addPoint(index, int.Parse(likePoints[idx]));
         // The choice is recorded before the dialogue moves on, so a resumed scene replays the same
         // option.
         setRestoreStory(idx);
@@ -567,11 +567,6 @@ public class DialogueManager : MonoBehaviour {
 	private void ChoiceDate(int idx) {
         setRestoreStory(idx);
 
-        string[] ment = new string[]
-				{
-                    Dialogue [dIdx].Ment1,
-                    Dialogue [dIdx].Ment2
-				};
 		string[] xmlPath = new string[]
 		{
 			Dialogue [dIdx].Ment_Detail_1,
@@ -605,20 +600,21 @@ public class DialogueManager : MonoBehaviour {
 		}
 
 		obj.choice.CloseChoice();
-        string download_folder = TransLanguageManager.dataPath + "StoryScene/xml/Date/";
+        string dateXmlFolder = TransLanguageManager.dataPath + "StoryScene/xml/Date/";
         // The chosen date script is queued. nextDialogue then proceeds through the current file
         // and loads it when this file ends.
-        nextStory.Enqueue(download_folder+xmlPath[idx]);
+        nextStory.Enqueue(dateXmlFolder+xmlPath[idx]);
         dialogueLock = false;
 		nextDialogue();
 	}
 
 
     private void setRestoreStory(int choice) {
-        if (this.restoreInfo != null) {
-            Singleton<DataTable>.Instance.RestoreList.remove(this.restoreInfo);
+        if (restoreInfo != null) {
+            Singleton<DataTable>.Instance.RestoreList.remove(restoreInfo);
         }
-        Singleton<DataTable>.Instance.RestoreList.add(this.restoreInfo = new RestoreChoice(this.nowStoryXmlPath, choice, dIdx, nowBgm, nowBgImg));
+        Singleton<DataTable>.Instance.RestoreList.add(restoreInfo = new RestoreChoice(nowStoryXmlPath
+, choice, dIdx, nowBgm, nowBgImg));
     }
     /// <summary>
     /// This restores the music and background of the saved line, then re-applies the saved option
@@ -636,15 +632,18 @@ public class DialogueManager : MonoBehaviour {
 	private void Awake() {
 		bundleBg = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.bg);
         nowStoryXmlPath = DataTable.StoryXmlPath;
-        loadStory(this.nowStoryXmlPath);
+        loadStory(nowStoryXmlPath
+);
         // A saved choice for this script makes Start resume at that line instead of the first.
-        if (Singleton<DataTable>.Instance.RestoreList.ContainsStoryXml(this.nowStoryXmlPath)) {
-            this.restoreInfo = Singleton<DataTable>.Instance.RestoreList.getRestoreChoice(this.nowStoryXmlPath);
+        if (Singleton<DataTable>.Instance.RestoreList.ContainsStoryXml(nowStoryXmlPath
+)) {
+            restoreInfo = Singleton<DataTable>.Instance.RestoreList.getRestoreChoice(nowStoryXmlPath
+);
         }
     }
     private void Start() {
-        if (this.restoreInfo != null) {
-            restoreStory(this.restoreInfo);
+        if (restoreInfo != null) {
+            restoreStory(restoreInfo);
         } else {
             nextDialogue();
         }
@@ -708,9 +707,9 @@ public class DialogueManager : MonoBehaviour {
 			obj.Character.deleteAllCharacter();
             // The saved point is dropped once the last queued story ends, so finished scenes start
             // fresh.
-            if (this.restoreInfo != null) {
-                Singleton<DataTable>.Instance.RestoreList.remove(this.restoreInfo);
-                this.restoreInfo = null;
+            if (restoreInfo != null) {
+                Singleton<DataTable>.Instance.RestoreList.remove(restoreInfo);
+                restoreInfo = null;
             }
 
             if (OnEndDialogue != null) {
@@ -817,7 +816,7 @@ public class DialogueManager : MonoBehaviour {
         nextDialogue();
     }
 
-	void delayExcute(EventDelegate.Callback del, float time)
+	void delayExecute(EventDelegate.Callback del, float time)
 	{
 		StartCoroutine (delayRoutine (del, time));
 	}

@@ -163,20 +163,20 @@ public class GoldEventPopUp : BCLayer
 
         #region 이미지 파일 Sprite 텍스쳐2D로 변경
         Sprite sprite = TLImage.getSprite();
-        string str = Shared_URL_Str;
+        string shareUrl = Shared_URL_Str;
 
         // Copies only the sprite's rectangle out of its texture so the post carries just this
         // image. GetPixels needs a readable texture.
-        Texture2D originalImgPNG = new Texture2D((int)sprite.textureRect.width, (int)sprite.textureRect.height);
+        Texture2D spriteImage = new Texture2D((int)sprite.textureRect.width, (int)sprite.textureRect.height);
         Color[] data = sprite.texture.GetPixels((int)sprite.textureRect.x,
                                       (int)sprite.textureRect.y,
                                       (int)sprite.textureRect.width,
                                       (int)sprite.textureRect.height);
 
-        originalImgPNG.SetPixels(data);
-        originalImgPNG.Apply();
-        Singleton<TwitterManager>.Instance.TwitterPostSend(String.Format(TransLanguageManager.Instance.getTranslateText("SHARE-MENT_3"), str), originalImgPNG);
-        UnityEngine.Object.Destroy(originalImgPNG);
+        spriteImage.SetPixels(data);
+        spriteImage.Apply();
+        Singleton<TwitterManager>.Instance.TwitterPostSend(String.Format(TransLanguageManager.Instance.getTranslateText("SHARE-MENT_3"), shareUrl), spriteImage);
+        UnityEngine.Object.Destroy(spriteImage);
         #endregion
 
         #endregion
@@ -272,10 +272,11 @@ public class GoldEventPopUp : BCLayer
 
             if (eventNumber > -1)
             {
-                int tmp = eventNumber;
+                int pendingEvent = eventNumber;
                 eventNumber = -1;
-                CompleteEvent(tmp);
-                LockBtns[tmp] = false;
+                CompleteEvent(pendingEvent);
+                LockBtns[pendingEvent] = false;
+
                 Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen("+60 " + TransLanguageManager.Instance.getTranslateText("GOLD"));
             }
         }

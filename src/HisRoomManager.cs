@@ -27,20 +27,20 @@ public class HisRoomManager : BCScene
 		}
 		public HisRoomLogic()
 		{
-			this.BoyIdx = 0;
+			BoyIdx = 0;
 		}
 		public HisRoomLogic(int _BoyIdx)
 		{
-			this.BoyIdx = _BoyIdx;
+			BoyIdx = _BoyIdx;
 
-			List<boyItemInfo> buyItemInfo = XmlParser.Read<boyItemInfo>(ItemInfoXmlPath);
+			List<boyItemInfo> itemInfoList = XmlParser.Read<boyItemInfo>(ItemInfoXmlPath);
 
-			boyItemIDs = new string[buyItemInfo.Count, 2];
+			boyItemIDs = new string[itemInfoList.Count, 2];
 
-			for (int i = 0; i < buyItemInfo.Count; i++)
+			for (int i = 0; i < itemInfoList.Count; i++)
 			{
-				boyItemIDs[i, 0] = buyItemInfo[i].ItemId_1;
-				boyItemIDs[i, 1] = buyItemInfo[i].ItemId_2;
+				boyItemIDs[i, 0] = itemInfoList[i].ItemId_1;
+				boyItemIDs[i, 1] = itemInfoList[i].ItemId_2;
 			}
 
 			string[] BGs = { "bg_21", "bg_23", "bg_24", "bg_25", "bg_26" };
@@ -204,18 +204,17 @@ public class HisRoomManager : BCScene
 				}
 			}
 		}
-		AssetBundle bundle = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.bg);
-		bg.sprite2D = bundle.LoadAsset<Sprite>(logic.bg + ".png");
-		AssetBundle bundle2 = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.character);
+		AssetBundle bgBundle = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.bg);
+		bg.sprite2D = bgBundle.LoadAsset<Sprite>(logic.bg + ".png");
+		AssetBundle charBundle = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.character);
 		// chPrefabName is likewise indexed from 1.
-		Transform charTransform = GameObject.Instantiate (bundle2.LoadAsset<GameObject>(DataTable.chPrefabName [boyIdx + 1] + ".prefab").transform) as Transform;
+		Transform charTransform = GameObject.Instantiate (charBundle.LoadAsset<GameObject>(DataTable.chPrefabName [boyIdx + 1] + ".prefab").transform);
 		charTransform.parent = CharObj;
 		charTransform.localScale = new Vector3 (1f, 1f, 1f);
 		charTransform.localPosition = new Vector3 (0f, 0f, 0f);
         charTransform.gameObject.SetActive(true);
 
-        string textTitle = TransLanguageManager.Instance.getTranslateText (string.Format ("BOY_ROOM_TITLE_{0}", boyIdx + 1));
-		roomTitle.text = textTitle;
+		roomTitle.text = TransLanguageManager.Instance.getTranslateText (string.Format ("BOY_ROOM_TITLE_{0}", boyIdx + 1));
 
 		// Random.Range with ints excludes the max, so rand is 0 or 1, one per ment column.
 		int rand = UnityEngine.Random.Range (0, mentCount);
@@ -290,9 +289,9 @@ public class HisRoomManager : BCScene
             parameters.Add("title", coverData.StoryTitle);
             BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, SceneList.Story.ToString(), parameters);
         };
-        var parameters1 = new Dictionary<string, object>();
-        parameters1.Add("CoverData", coverData);
-        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.StoryCover.ToString(), parameters1);
+        var coverParams = new Dictionary<string, object>();
+        coverParams.Add("CoverData", coverData);
+        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.StoryCover.ToString(), coverParams);
 		AudioController.Play("e_button");
 	}
 
@@ -317,15 +316,15 @@ public class HisRoomManager : BCScene
 		Transform particle = Resources.Load<Transform>("Particle/Star2");
 		// Prefab local transform is saved because reparenting would otherwise keep world values
 		// instead of the authored offsets.
-		Vector3 v = particle.localPosition;
-		Quaternion qt = particle.localRotation;
-		Vector3 vt = particle.localScale;
-		Transform tr = GameObject.Instantiate(particle) as Transform;
+		Vector3 position = particle.localPosition;
+		Quaternion rotation = particle.localRotation;
+		Vector3 scale = particle.localScale;
+		Transform instance = GameObject.Instantiate(particle);
 
-		tr.parent = ParticlePos;
-		tr.localPosition = v;
-		tr.localRotation = qt;
-		tr.localScale = vt;
+		instance.parent = ParticlePos;
+		instance.localPosition = position;
+		instance.localRotation = rotation;
+		instance.localScale = scale;
 
 		AudioController.Play("e_lookchange");
 	}
@@ -349,10 +348,11 @@ public class HisRoomManager : BCScene
 
 				string messageStr = TransLanguageManager.Instance.getTranslateText ("BOY-ROOM_ALERT_1");
 
-				string returnStr = string.Format (messageStr, i + 1);
+				string noticeStr = string.Format (messageStr, i + 1);
 
 
-				Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(returnStr);
+				Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(noticeStr);
+
 			}
 			else
 			{

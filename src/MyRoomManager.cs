@@ -93,10 +93,10 @@ public class MyRoomManager : BCScene {
 								Singleton<DataTable>.Instance.RoomState = RoomState.Ending;
 
 						//first time experience
-                        AnalyzeTable _analzer = new AnalyzeTable();
-					    AnalyzeTable.AnalyzeItem _item = _analzer.getItem("PLAY_EP" + beforeEp);
-					    if(_item!=null)
-					        Day7OfferwallAds.Instance.SendFirstTimeExperience(_item.ItemName);
+                        AnalyzeTable analyzer = new AnalyzeTable();
+					    AnalyzeTable.AnalyzeItem item = analyzer.getItem("PLAY_EP" + beforeEp);
+					    if(item!=null)
+					        Day7OfferwallAds.Instance.SendFirstTimeExperience(item.ItemName);
 					};
 
 					Dictionary<string, object> param = new Dictionary<string, object>();
@@ -178,11 +178,11 @@ public class MyRoomManager : BCScene {
 		Vector3 position = likeParticle.localPosition;
 		Quaternion rotation = likeParticle.localRotation;
 		Vector3 scale = likeParticle.localScale;
-		Transform t = Transform.Instantiate(likeParticle) as Transform;
-		t.parent = ParticlePos;
-        t.localPosition = position;
-        t.localRotation = rotation;
-        t.localScale = scale;
+		Transform particle = Transform.Instantiate(likeParticle);
+		particle.parent = ParticlePos;
+        particle.localPosition = position;
+        particle.localRotation = rotation;
+        particle.localScale = scale;
         AudioController.Play("e_lookchange");
     }
     #endregion
@@ -197,11 +197,11 @@ public class MyRoomManager : BCScene {
         // The prefab is turned off before instancing so the copy is not active until it has been
         // placed under HeroinePos.
         heroine.gameObject.SetActive(false);
-		Transform heroineBunding = Transform.Instantiate (heroine) as Transform;
-        heroineBunding.parent = HeroinePos;
-        heroineBunding.localScale = new Vector3(1.0f, 1, 1);
-        heroineBunding.localPosition = new Vector3(0, 0, 0);
-        heroineBunding.gameObject.SetActive(true);
+		Transform heroineInstance = Transform.Instantiate (heroine);
+        heroineInstance.parent = HeroinePos;
+        heroineInstance.localScale = new Vector3(1.0f, 1, 1);
+        heroineInstance.localPosition = new Vector3(0, 0, 0);
+        heroineInstance.gameObject.SetActive(true);
 	}
 
     void Start()
@@ -335,22 +335,22 @@ public class MyRoomManager : BCScene {
 		List<int> specialEp = new List<int>(){3,6,11,13,17};
 		if(specialEp.Contains(Singleton<DataTable>.Instance.Episode))
 		{
-            List<int> chk = new List<int>();
-			// Only items not yet bought can be offered; chk holds their indices into DateCheck.
+            List<int> unboughtIdxs = new List<int>();
+			// Only items not yet bought can be offered; unboughtIdxs holds their indices into DateCheck.
 			string[] DateCheck = new string[5]{"302001","303001","304001","305001","306001"}; 
 			for(int i = 0 ; i<DateCheck.Length ; i++)
 			{
 				if(!Singleton<DataTable>.Instance.ItemBuyList.ContainsItem( DateCheck[i]))
-					chk.Add(i);
+					unboughtIdxs.Add(i);
 			}
 			int idx = -1;
 			// When all five are bought, no date pop-up is queued.
-			if(chk.Count>0)
+			if(unboughtIdxs.Count>0)
 			{
                 // The int overload of Range excludes its upper bound, so idx is a valid index into
-                // chk.
-                idx = UnityEngine.Random.Range(0, chk.Count);
-                DialogueManager.OnEndDialogue += () => Singleton<MasterPopUpManager>.Instance.DatePopUpOpen(chk[idx]);
+                // unboughtIdxs.
+                idx = UnityEngine.Random.Range(0, unboughtIdxs.Count);
+                DialogueManager.OnEndDialogue += () => Singleton<MasterPopUpManager>.Instance.DatePopUpOpen(unboughtIdxs[idx]);
                 
 				return true;
 			}
@@ -471,14 +471,15 @@ public class MyRoomManager : BCScene {
                 BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, SceneList.Ending.ToString());
             };
 
-            Dictionary<string, object> saveParam = new Dictionary<string, object>();
-            saveParam.Add("storys", completeStory.ToArray());
-            saveParam.Add("title", TransLanguageManager.Instance.getTranslateText("ENDING_TITLE"));
+            Dictionary<string, object> storyParam = new Dictionary<string, object>();
+            storyParam.Add("storys", completeStory.ToArray());
+            storyParam.Add("title", TransLanguageManager.Instance.getTranslateText("ENDING_TITLE"));
             DialogueManager.ignorePopUpCheck = true;
 
             // Inserts the Story scene above Main so the ending stories play before the Ending
             // select screen.
-            BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_INSERT, SceneList.Main.ToString(), SceneList.Story.ToString(), saveParam);
+            BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_INSERT, SceneList.Main.ToString(), SceneList.Story.ToString(), storyParam);
+
         }
     }
 }

@@ -48,13 +48,7 @@ public class ShopManager : Singleton<ShopManager>
 		}
 		public string[] getIdArray()
 		{
-			string[] array = new string[5];
-			array[0] = this.ID1;
-			array[1] = this.ID2;
-			array[2] = this.ID3;
-			array[3] = this.ID4;
-			array[4] = this.ID5;
-			return array;
+			return new string[] { ID1, ID2, ID3, ID4, ID5 };
 		}
 	}
 	public class CoupleSetItem
@@ -125,8 +119,8 @@ public class ShopManager : Singleton<ShopManager>
 			HeroineCharisma += Instance.ShopItemData[id].charisma;
 			Day7OfferwallAds.Instance.SendRetention (Instance.ShopItemData [id].name);
 
-			AnalyzeTable Utable = new AnalyzeTable();
-			AnalyzeTable.AnalyzeItem item = Utable.getItem("ITEM_"+id);
+			AnalyzeTable analyzeTable = new AnalyzeTable();
+			AnalyzeTable.AnalyzeItem item = analyzeTable.getItem("ITEM_"+id);
 			if (item != null)
 			{		
 				Day7OfferwallAds.Instance.SendRetention (item.ItemName);
@@ -302,7 +296,8 @@ public class ShopManager : Singleton<ShopManager>
 		for (int i=0; i<Enum.GetValues(typeof(ITEMTYPE)).Length; i++)
 		{
 			ITEMTYPE bodyPart = (ITEMTYPE)i;
-			string itemID = DataTable.Instance.CharEquipData[c.chIdx, (ITEMTYPE)i];
+			string itemID = DataTable.Instance.CharEquipData[c.chIdx, bodyPart];
+
 			// "0", an empty slot or an ID missing from the item data draws the default part.
 			if (Instance.ShopItemData.ContainsKey(itemID))
 			{						

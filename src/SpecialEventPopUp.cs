@@ -96,9 +96,10 @@ public class SpecialEventPopUp : BCLayer {
             {
                 // The pending index is cleared before the mark is shown, so a second resume does
                 // not repeat it.
-                int t_num = eventNumber;
+                int pendingEvent = eventNumber;
                 eventNumber = -1;
-                CompleteEvent(t_num);
+                CompleteEvent(pendingEvent);
+
             }
         }
     }
