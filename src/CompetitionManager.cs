@@ -31,8 +31,8 @@ public class CompetitionManager : BCScene {
     void setCompetitionScene() {
         // Shows the threshold as a share of totalCharisma, capped at 100. For example, a threshold
         // of 200 against a total of 400 gives 50%.
-        float tmp = ((float)(Conditions[cNumber]) / (float)(Singleton<ShopManager>.Instance.totalCharisma));
-        int percent = Mathf.Min(100, (int)(tmp * 100f));
+        float ratio = (float)Conditions[cNumber] / Singleton<ShopManager>.Instance.totalCharisma;
+        int percent = Mathf.Min(100, (int)(ratio * 100f));
         string fullAttraction = TransLanguageManager.Instance.getTranslateText("FULL_ATTRACTION");
         rivalCharisma.text = string.Format("{0}: {1}%", fullAttraction, percent);
 
@@ -51,21 +51,21 @@ public class CompetitionManager : BCScene {
 
         #region 캐릭터 Prefab 로딩
         AssetBundle chBundle = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.character);
-        GameObject obj;
+        GameObject prefab;
         Transform tr;
-        obj = chBundle.LoadAsset<GameObject>(DataTable.chPrefabName[0] + ".prefab");
+        prefab = chBundle.LoadAsset<GameObject>(DataTable.chPrefabName[0] + ".prefab");
         // Instantiate copies the active state, so this clone starts inactive. Its Awake runs only
         // at SetActive(true), after it has been parented and placed.
-        obj.transform.gameObject.SetActive(false);
-        tr = Instantiate(obj.transform) as Transform;
+        prefab.SetActive(false);
+        tr = Instantiate(prefab.transform);
         tr.parent = leftPos;
         tr.localScale = new Vector3(1f, 1f, 1f);
         tr.localPosition = new Vector3(0f, 0f, 0f);
         tr.gameObject.SetActive(true);
 
-        obj = chBundle.LoadAsset<GameObject>(
+        prefab = chBundle.LoadAsset<GameObject>(
             DataTable.chPrefabName[7] + ".prefab");
-        tr = Instantiate(obj.transform) as Transform;
+        tr = Instantiate(prefab.transform);
         tr.parent = rightPos;
         tr.localScale = new Vector3(1f, 1f, 1f);
         tr.localPosition = new Vector3(0f, 0f, 0f);
@@ -109,7 +109,7 @@ public class CompetitionManager : BCScene {
                                      new int[] { 20, 20, 20 }
                                  };
         public CompetitionLogic() {
-            // This is captured once, so the increment in CompetitinEnd does not shift the reward
+            // This is captured once, so the increment in CompetitionEnd does not shift the reward
             // rows that CompetitionReward reads.
             _cNumber = Singleton<DataTable>.Instance.Competition;
         }
@@ -121,7 +121,7 @@ public class CompetitionManager : BCScene {
             // Story files are numbered from 1, so Competition 0 loads "competition_1_fail".
             string xmlName = string.Format("competition_{0}_fail", Singleton<DataTable>.Instance.Competition + 1);
             DataTable.StoryXmlPath = TransLanguageManager.dataPath + "StoryScene/xml/Competition/" + xmlName;
-            DialogueManager.OnEndDialogue += CompetitinEnd;
+            DialogueManager.OnEndDialogue += CompetitionEnd;
             startStory(xmlName);
         }
         public void winStory() {
@@ -141,9 +141,9 @@ public class CompetitionManager : BCScene {
             string celebrate = TransLanguageManager.Instance.getTranslateText("COMMON_CELEBRATE");
             Singleton<MasterPopUpManager>.Instance.RewardGoldPopUpOpen(getGold, celebrate, rewardGolds[_cNumber], null, true);
             // This runs last, so the contest advances only after rewards have been granted.
-            CompetitinEnd();
+            CompetitionEnd();
         }
-        void CompetitinEnd() {
+        void CompetitionEnd() {
             Singleton<DataTable>.Instance.RoomState = MyRoomManager.RoomState.Normal;
 
             Singleton<DataTable>.Instance.Competition++;

@@ -50,7 +50,7 @@ public class CouponManager : Singleton<CouponManager>
 		}
 		else
 		{
-			Debug.LogError(string.Format("CouponManager CouponCheck error. Empty package name."));
+			Debug.LogError("CouponManager CouponCheck error. Empty package name.");
 		}
 	}
 

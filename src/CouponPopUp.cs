@@ -79,48 +79,47 @@ public class CouponPopUp : BCLayer
     /// </summary>
     public string CodeCheck(string code)
     {
-        string tmpCode = string.Empty;
+        string strippedCode = string.Empty;
 
         if (code.Contains("-"))
         {
-            string[] check = code.Split('-');
+            string[] parts = code.Split('-');
             StringBuilder userCode = new StringBuilder(string.Empty);
 
-            for (int i = 0; i < check.Length; i++)
+            for (int i = 0; i < parts.Length; i++)
             {
-                userCode.Append(check[i]);
+                userCode.Append(parts[i]);
             }
 
-            tmpCode = userCode.ToString();
+            strippedCode = userCode.ToString();
         }
         else
         {
-            tmpCode = code;
+            strippedCode = code;
         }
 
         // For any other length the input is returned exactly as typed, hyphens included, not the
         // stripped text.
-        if (tmpCode.Length == 12)
+        if (strippedCode.Length == 12)
         {
-            string[] reCode = {
-            tmpCode.Substring(0, 4), //1~4
-            tmpCode.Substring(4, 4), //5~8
-            tmpCode.Substring(8, 4)  //9~12
+            string[] groups = {
+            strippedCode.Substring(0, 4), //1~4
+            strippedCode.Substring(4, 4), //5~8
+            strippedCode.Substring(8, 4)  //9~12
         };
 
             StringBuilder userCode = new StringBuilder(string.Empty);
-            for (int i = 0; i < reCode.Length; i++)
+            for (int i = 0; i < groups.Length; i++)
             {
-                userCode.Append(reCode[i]);
+                userCode.Append(groups[i]);
 
-                if (i < reCode.Length - 1)
+                if (i < groups.Length - 1)
                 {
                     userCode.Append('-');
                 }
             }
 
-            tmpCode = userCode.ToString();
-            return tmpCode;
+            return userCode.ToString();
         }
 
         return code;
@@ -141,8 +140,8 @@ public class CouponPopUp : BCLayer
     {
         int compIdx = reward.compIdx;
         string itemID = string.Empty;
-        int data = 0;
-        string storeIDtemp = string.Empty;
+        int gold = 0;
+        string storeID = string.Empty;
 
         // compIdx picks the reward kind. An unknown value grants nothing, but the popup still
         // closes afterwards.
@@ -150,10 +149,10 @@ public class CouponPopUp : BCLayer
         {
             case 0: //예약배포 쿠폰
                 itemID = "101002";
-                data = 600;
+                gold = 600;
 
                 // The 600 gold is granted whether or not the item is already owned.
-                GoldManager.gainGold(data);
+                GoldManager.gainGold(gold);
                 if (!Singleton<DataTable>.Instance.ItemBuyList.ContainsItem(itemID))
                 {
                     Singleton<ShopManager>.Instance.BuyComplete(itemID);
@@ -161,10 +160,10 @@ public class CouponPopUp : BCLayer
                     //PurchaseLogs
                     AnalyzeTable analyzeTable = new AnalyzeTable();
                     // itemid 101002
-                    var AnalyzeItem = analyzeTable.getItem("ITEM_" + itemID);
-                    if (AnalyzeItem != null)
+                    var analyzeItem = analyzeTable.getItem("ITEM_" + itemID);
+                    if (analyzeItem != null)
                     {
-                        Day7OfferwallAds.Instance.SendRetention(AnalyzeItem.ItemName);
+                        Day7OfferwallAds.Instance.SendRetention(analyzeItem.ItemName);
                     }
                 }
                 else
@@ -177,9 +176,9 @@ public class CouponPopUp : BCLayer
                 break;
             case 1: //개발자 쿠폰
                 // The gold amount comes from the server reward's compCnt.
-                data = reward.compCnt;
-                GoldManager.gainGold(data);
-                Singleton<MasterPopUpManager>.Instance.RewardGoldPopUpOpen(TransLanguageManager.Instance.getTranslateText("EVENT_REWARD"), TransLanguageManager.Instance.getTranslateText("COMMON_CELEBRATE"), data);
+                gold = reward.compCnt;
+                GoldManager.gainGold(gold);
+                Singleton<MasterPopUpManager>.Instance.RewardGoldPopUpOpen(TransLanguageManager.Instance.getTranslateText("EVENT_REWARD"), TransLanguageManager.Instance.getTranslateText("COMMON_CELEBRATE"), gold);
                 break;
             case 2: //불주먹 쿠폰
                 itemID = "101003";
@@ -192,10 +191,10 @@ public class CouponPopUp : BCLayer
 
                     //PurchaseLogs
                     AnalyzeTable analyzeTable = new AnalyzeTable();
-                    var AnalyzeItem = analyzeTable.getItem("ITEM_" + itemID);
-                    if (AnalyzeItem != null)
+                    var analyzeItem = analyzeTable.getItem("ITEM_" + itemID);
+                    if (analyzeItem != null)
                     {
-                        Day7OfferwallAds.Instance.SendRetention(AnalyzeItem.ItemName);
+                        Day7OfferwallAds.Instance.SendRetention(analyzeItem.ItemName);
                     }
 
                     Singleton<MasterPopUpManager>.Instance.RewardCouponPopUpOpen("image_gift2", TransLanguageManager.Instance.getTranslateText("EVENT_REWARD"), TransLanguageManager.Instance.getTranslateText("COMMON_CELEBRATE"));
@@ -208,19 +207,19 @@ public class CouponPopUp : BCLayer
 
                 break;
             case 3: //봄의추억 쿠폰
-                storeIDtemp = "ilzzinglobal_package_9999";
+                storeID = "ilzzinglobal_package_9999";
                 itemID = "101016";
                 // The gold amount is the product_give_cash of the in-app product for this store
                 // ID.
-                data = Singleton<Day7InappManager>.Instance.getProduct(storeIDtemp).product_give_cash;
+                gold = Singleton<Day7InappManager>.Instance.getProduct(storeID).product_give_cash;
 
-                GoldManager.gainGold(data);
+                GoldManager.gainGold(gold);
 
-                string[] itemIDtemp = { "302001", "303001", "304001", "305001", "306001", "402001", "403001", "404001", "405001", "406001" };
+                string[] bonusItemIDs = { "302001", "303001", "304001", "305001", "306001", "402001", "403001", "404001", "405001", "406001" };
                 // These items go through BuyComplete with no ownership check.
-                for (int i = 0; i < itemIDtemp.Length; i++)
+                for (int i = 0; i < bonusItemIDs.Length; i++)
                 {
-                    Singleton<ShopManager>.Instance.BuyComplete(itemIDtemp[i]);
+                    Singleton<ShopManager>.Instance.BuyComplete(bonusItemIDs[i]);
                 }
 
                 // The outfit is equipped only inside the BuyItem callback, after the buy
@@ -231,19 +230,19 @@ public class CouponPopUp : BCLayer
                 });
 
                 Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(TransLanguageManager.Instance.getTranslateText("FULL_ATTRACTION") + " +" + Singleton<ShopManager>.Instance.getShopItemData[itemID].charisma);//코디아이템
-                Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(String.Format("+{0} {1}", data, TransLanguageManager.Instance.getTranslateText("GOLD")));//골드
+                Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(String.Format("+{0} {1}", gold, TransLanguageManager.Instance.getTranslateText("GOLD")));//골드
                 break;
             case 4: //고탈출 + 골드 쿠폰
-                storeIDtemp = "ilzzin_goldpackage";
+                storeID = "ilzzin_goldpackage";
                 itemID = "500001";
                 // The gold amount comes from the in-app product, and item 500001 is granted
                 // without an ownership check.
-                data = Singleton<Day7InappManager>.Instance.getProduct(storeIDtemp).product_give_cash;
+                gold = Singleton<Day7InappManager>.Instance.getProduct(storeID).product_give_cash;
 
-                GoldManager.gainGold(data);
+                GoldManager.gainGold(gold);
                 Singleton<ShopManager>.Instance.BuyComplete(itemID);
 
-                Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(String.Format("+{0} {1}", data, TransLanguageManager.Instance.getTranslateText("GOLD")));
+                Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(String.Format("+{0} {1}", gold, TransLanguageManager.Instance.getTranslateText("GOLD")));
                 break;
             default:
                 break;
@@ -256,8 +255,6 @@ public class CouponPopUp : BCLayer
     /// </summary>
     private void Onfailed(string code, string des)
     {
-        string msg = string.Format("{0}\n({1})", des, code);
-
         switch (code)
         {
             case "CUBU":

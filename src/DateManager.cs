@@ -344,7 +344,7 @@ public class DateManager : BCScene
 				/* 스페셜 데이트 썸네일 */
 				DialogueManager.OnEndDialogue += delegate
 				{
-					Singleton<DataTable>.Instance.AlbumUnLock[page, 1] = true;
+					Singleton<DataTable>.Instance.AlbumUnLock[page, (int)RecordManager.UnLockInfo.SpecialDate] = true;
 					RecordManager.RecordData data = new RecordManager.RecordData();
 					Singleton<MasterPopUpManager>.Instance.IllustBtnPopUpOpen(data.SpDt_IllustList[page]);
 				};

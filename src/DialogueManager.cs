@@ -594,7 +594,7 @@ public class DialogueManager : MonoBehaviour {
 			// This is added to the static event, so the album unlock and minicut popup run only
 			// after every queued story has finished.
 			OnEndDialogue += delegate {
-				Singleton<DataTable>.Instance.AlbumUnLock[targetIdx,0] = true;
+				Singleton<DataTable>.Instance.AlbumUnLock[targetIdx,(int)RecordManager.UnLockInfo.NormalDate] = true;
 				Singleton<MasterPopUpManager>.Instance.DateMinicutBtnPopUpOpen (rData.Dt_MinicutList [targetIdx]);
 			};
 		}

@@ -67,18 +67,18 @@ public class EndingLogicManager{
 	private void BoyEnd(int idx, bool isAlbum = false)
 	{
 		// 사보텐 완결 여부
-		bool isCompleteEnding = Singleton<DataTable>.Instance.AlbumUnLock[idx, 2];
+		bool isCompleteEnding = Singleton<DataTable>.Instance.AlbumUnLock[idx, (int)RecordManager.UnLockInfo.Ending];
 		/* string Path Setting */
 		DataTable.StoryXmlPath = CommonEndingPath + EndingXml[idx];
 
 		// 엔딩 사보텐이 완결되지 않았으면 DialogueManager에서는 ignorePopUpCheck 플래그가 true로 설정됩니다.
 		if (isCompleteEnding == false) { DialogueManager.ignorePopUpCheck = true; }
 
-		string temp = TransLanguageManager.Instance.getTranslateText("ENDING_HAPPY-END");
+		string happyEndFormat = TransLanguageManager.Instance.getTranslateText("ENDING_HAPPY-END");
 		// The name comes from EndingSelect, not idx; the caller must set EndingSelect first, as
 		// EndingBtnClick does.
 		string boyName = TransLanguageManager.Instance.getTranslateText(TranslateKey.BoyFriendlyNamesKey[Singleton<DataTable>.Instance.EndingSelect]);
-		string message = string.Format(temp, boyName);
+		string message = string.Format(happyEndFormat, boyName);
 
 		Dictionary<string, object> param = new Dictionary<string, object>(){
 			{"title", message}
@@ -115,7 +115,7 @@ public class EndingLogicManager{
 						clearData();
 
 						// Set after clearData, so the completion flag survives the reset.
-						Singleton<DataTable>.Instance.AlbumUnLock[idx, 2] = true;
+						Singleton<DataTable>.Instance.AlbumUnLock[idx, (int)RecordManager.UnLockInfo.Ending] = true;
 					}
 				});
 
@@ -161,8 +161,8 @@ public class EndingLogicManager{
 
 
 		//-Analyze EXP
-		AnalyzeTable _analyze = new AnalyzeTable();
-		AnalyzeTable.AnalyzeItem item = _analyze.getItem("PLAY_END");
+		AnalyzeTable analyzeTable = new AnalyzeTable();
+		AnalyzeTable.AnalyzeItem item = analyzeTable.getItem("PLAY_END");
 		if (item != null)
 		{
 			Day7OfferwallAds.Instance.SendFirstTimeExperience(item.ItemName);

@@ -219,7 +219,7 @@ public class GoldChargePopUp : GoldEventPopUp
 
     private void OnVideoFailed()
     {
-        StartCoroutine(lateExcute(() =>
+        StartCoroutine(lateExecute(() =>
         {
             Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(TransLanguageManager.Instance.getTranslateText("AD_FAIL"));
         }));
@@ -246,14 +246,14 @@ public class GoldChargePopUp : GoldEventPopUp
         if (isReward)
         {
             isReward = false;
-            StartCoroutine(lateExcute(() =>
+            StartCoroutine(lateExecute(() =>
             {
                 rewardVideoUI();
             }));
         }
     }
 
-    private IEnumerator lateExcute(UnityEngine.Events.UnityAction Routine)
+    private IEnumerator lateExecute(UnityEngine.Events.UnityAction Routine)
     {
         // 한 프레임뒤에 코루틴 실행
         yield return new WaitForEndOfFrame();

@@ -18,7 +18,7 @@ public class GoldManager : MonoBehaviour {
         {
             // The label update waits for the end of the frame; the stored value changes
             // immediately.
-            instance.StartCoroutine(instance.lateExcute(delegate()
+            instance.StartCoroutine(instance.lateExecute(delegate()
             {
                 goldUIset(_gold);
             }));
@@ -58,13 +58,13 @@ public class GoldManager : MonoBehaviour {
 
         if (goldUIset != null)
         {
-            instance.StartCoroutine(instance.lateExcute(delegate()
+            instance.StartCoroutine(instance.lateExecute(delegate()
             {
                 goldUIset(_gold);
             }));
         }
     }
-    IEnumerator lateExcute(UnityEngine.Events.UnityAction Routine)
+    IEnumerator lateExecute(UnityEngine.Events.UnityAction Routine)
     {
         yield return new WaitForEndOfFrame();
         if (Routine != null)
@@ -123,7 +123,7 @@ public class GoldManager : MonoBehaviour {
     void OfferwallSuccess(int point)
     {
         gainGold(point);
-        Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(string.Format("+{0} {1}", (int)point, TransLanguageManager.Instance.getTranslateText("GOLD")));
+        Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(string.Format("+{0} {1}", point, TransLanguageManager.Instance.getTranslateText("GOLD")));
     }
 
     void OnPurchaseSucceed(Day7InappManager.Product product)

@@ -72,11 +72,11 @@ public class HeroineShop : BCLayer
             setItemCheck();
 
             // Other open shop layers are ended first so only this shop stays active.
-            foreach (var tmpShop in otherShops)
+            foreach (var shop in otherShops)
             {
-                if(tmpShop.activeSelf)
+                if(shop.activeSelf)
                 {
-                    tmpShop.GetComponent<BCLayer>().EndLayer();
+                    shop.GetComponent<BCLayer>().EndLayer();
                 }
             }
 
@@ -153,7 +153,7 @@ public class HeroineShop : BCLayer
 
         // The share popup is captured before the buy popup opens. It is re-queued as a wait layer
         // on success and destroyed on cancel.
-        var tmpObj = Singleton<MasterPopUpManager>.Instance.nowpop;
+        var sharePopUp = Singleton<MasterPopUpManager>.Instance.nowpop;
 
         Singleton<MasterPopUpManager>.Instance.ItemBuyPopUpOpen(setItem,
 
@@ -171,7 +171,7 @@ public class HeroineShop : BCLayer
                     setItemEquip(idx, ID);
                     isParticle = true;
 
-                    myroom.AddWaitLayer(tmpObj);
+                    myroom.AddWaitLayer(sharePopUp);
 
                     Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(
                         TransLanguageManager.Instance.getTranslateText("FULL_ATTRACTION") +
@@ -179,8 +179,8 @@ public class HeroineShop : BCLayer
 
                     Day7OfferwallAds.Instance.SendRetention(setInfo.name);
 
-                    AnalyzeTable analyT = new AnalyzeTable();
-                    var setData = analyT.getItem("ITEM_" + metaData.ID);
+                    AnalyzeTable analyzeTable = new AnalyzeTable();
+                    var setData = analyzeTable.getItem("ITEM_" + metaData.ID);
 
                     if (setData != null)
                     {
@@ -192,7 +192,7 @@ public class HeroineShop : BCLayer
 
             , () => {
 
-                Destroy(tmpObj.gameObject);
+                Destroy(sharePopUp.gameObject);
 
             }, -16f);
 
@@ -233,7 +233,7 @@ public class HeroineShop : BCLayer
     {
         Singleton<MasterPopUpManager>.Instance.LookChangeSharePopUpOpen(ID);
 
-        var tmpObj = Singleton<MasterPopUpManager>.Instance.nowpop;
+        var sharePopUp = Singleton<MasterPopUpManager>.Instance.nowpop;
 
         Singleton<MasterPopUpManager>.Instance.ItemBuyPopUpOpen(partItems[idx], 
         
@@ -244,7 +244,7 @@ public class HeroineShop : BCLayer
                 partItemEquip(idx, ID);
                 isParticle = true;
 
-                myroom.AddWaitLayer(tmpObj);
+                myroom.AddWaitLayer(sharePopUp);
 
                 Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(
                     TransLanguageManager.Instance.getTranslateText("FULL_ATTRACTION") +
@@ -255,7 +255,7 @@ public class HeroineShop : BCLayer
             
             , () => {
 
-                Destroy(tmpObj.gameObject);
+                Destroy(sharePopUp.gameObject);
 
             });
 

@@ -9,7 +9,7 @@ public class MainManager : BCScene
 	public GameObject[] DeActives;
 	public UIGrid leftBtns;
 	public GameObject event2obj;
-	BundleManager.BundleLogic bundleMa;
+	BundleManager.BundleLogic bundleLogic;
 
 	public static bool isMidAD = false;
 
@@ -47,8 +47,8 @@ public class MainManager : BCScene
 					SceneList.Main.ToString(), SceneList.Ending.ToString());
 				break;
 			case MyRoomManager.EndingState.Result:
-				EndingLogicManager elm = new EndingLogicManager ();
-				elm.LoadEnding(Singleton<DataTable>.Instance.EndingSelect, false);
+				EndingLogicManager endingLogic = new EndingLogicManager ();
+				endingLogic.LoadEnding(Singleton<DataTable>.Instance.EndingSelect, false);
 				break;
 			default:
 				break;
@@ -71,9 +71,9 @@ public class MainManager : BCScene
 		BundleManager.BundleLogic.OnCompleteLoad += StartGame;
 		// Bundles load only when CacheCheck is true; StartGame then runs when OnCompleteLoad
 		// fires.
-		if (bundleMa.CacheCheck())
+		if (bundleLogic.CacheCheck())
 		{
-			StartCoroutine (bundleMa.LoadBundles ());
+			StartCoroutine (bundleLogic.LoadBundles ());
 		}
 		AudioController.Play("e_button");
 	}
@@ -81,9 +81,9 @@ public class MainManager : BCScene
 	public void RecordBtnClicked()
 	{
 		BundleManager.BundleLogic.OnCompleteLoad += GoRecord;
-		if (bundleMa.CacheCheck ())
+		if (bundleLogic.CacheCheck ())
 		{
-			StartCoroutine (bundleMa.LoadBundles ());
+			StartCoroutine (bundleLogic.LoadBundles ());
 		}
 		AudioController.Play("e_button");
 	}
@@ -104,10 +104,9 @@ public class MainManager : BCScene
 
 		string spriteName = value == false ? "btn_main_sound_off" : "btn_main_sound_on";
 
-		UISprite sprite = soundBtn;
-		string sName = spriteName;
-		soundBtn.GetComponent<UIButton>().normalSprite = sName;
-		sprite.spriteName = sName;
+		soundBtn.GetComponent<UIButton>().normalSprite = spriteName;
+		soundBtn.spriteName = spriteName;
+
 
 	}
 
@@ -147,7 +146,7 @@ public class MainManager : BCScene
 
 	void Awake()
 	{
-		bundleMa = new BundleManager.BundleLogic ();
+		bundleLogic = new BundleManager.BundleLogic ();
 
 		// Writes back the current value, defaulting to 0, so the key exists from the first launch.
 		PlayerPrefs.SetInt("First_Ads", PlayerPrefs.GetInt("First_Ads", 0));
@@ -167,7 +166,7 @@ public class MainManager : BCScene
 	void OnLanguageChange(TransLanguageManager.LanguageType language)
 	{
 		// Bundle Data 바꾼다.
-		bundleMa = new BundleManager.BundleLogic ();
+		bundleLogic = new BundleManager.BundleLogic ();
 	}
 
 	private static void ClosedAdFrontDel()

@@ -26,7 +26,7 @@ public class RewardLikePopUp : BCLayer
         this.like = like;
         this.OnEnd = OnClose;
     }
-    IEnumerator delayExcute(EventDelegate.Callback del, float time)
+    IEnumerator delayExecute(EventDelegate.Callback del, float time)
     {
         yield return new WaitForSeconds(time);
         del();
@@ -57,7 +57,7 @@ public class RewardLikePopUp : BCLayer
             t_Item.name = string.Format("LikePopItem_{0:D5}", i);
             // Copied into a local so each delayed lambda shows its own value.
             int c_like = like[i];
-            StartCoroutine(delayExcute(() =>
+            StartCoroutine(delayExecute(() =>
             {
                 t_Item.gameObject.SetActive(true);
                 message.text = string.Format(TransLanguageManager.Instance.getTranslateText("LIKE-VALUE_UP"), c_like);
@@ -66,7 +66,7 @@ public class RewardLikePopUp : BCLayer
         grid.Reposition();
         // Touch becomes active 1 s after the last item appears; for 3 items that is 2*0.25 + 1 =
         // 1.5 s.
-        StartCoroutine(delayExcute(() =>
+        StartCoroutine(delayExecute(() =>
         {
             touchObj.SetActive(true);
         }, ((ch_Idx.Length - 1) * 0.25f) + 1f));

@@ -167,8 +167,7 @@ public class SNSImageShare : MonoBehaviour
             if (btns.activeSelf)
             {
                 Debug.Log("deactive");
-                Animator a = btns.GetComponent<Animator>();
-                a.Play("Disappear");
+                btns.GetComponent<Animator>().Play("Disappear");
             }
             else
             {
@@ -187,7 +186,7 @@ public class SNSImageShare : MonoBehaviour
         isdelay = false;
     }
 
-    IEnumerator delatExcute(float time, EventDelegate.Callback del)
+    IEnumerator delayExecute(float time, EventDelegate.Callback del)
     {
         yield return new WaitForSeconds(time);
         del();
@@ -216,12 +215,12 @@ public class SNSImageShare : MonoBehaviour
         ImageShareTable table = new ImageShareTable();
         // Only type-0 entries are used; if several match, the last one wins. No match leaves the
         // popup uninitialized.
-        string[] t_Keys = table.getMatchKeys(imgName);
+        string[] keys = table.getMatchKeys(imgName);
 
-        for(int i=0;i<t_Keys.Length;i++)
+        for(int i=0;i<keys.Length;i++)
         {
-            if(table.getTable()[t_Keys[i]].type == 0)
-                Init(t_Keys[i]);
+            if(table.getTable()[keys[i]].type == 0)
+                Init(keys[i]);
         }
 
         
@@ -286,13 +285,14 @@ public class SNSImageShare : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
     }
 
-    private void TwitterSendImage(string message, Sprite Image)
+    private void TwitterSendImage(string message, Sprite image)
     {
 
-        Texture2D t_Tex = Image.texture;
-        t_Tex.Apply();
+        Texture2D texture = image.texture;
+        texture.Apply();
         // The texture belongs to the bundle's sprite, so it is not destroyed here.
-        TwitterManager.Instance.TwitterPostSend(message, t_Tex);
+        TwitterManager.Instance.TwitterPostSend(message, texture);
+
 
     }
 

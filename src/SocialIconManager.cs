@@ -15,8 +15,8 @@ public class SocialIconManager : Singleton<SocialIconManager>
 	/// </summary>
 	void OnEnable()
 	{
-		SystemLanguage lan = Application.systemLanguage;
-		switch(lan)
+		switch(Application.systemLanguage)
+
 		{
 		case SystemLanguage.ChineseTraditional:
 			socialIcon[0].SetActive(true);
@@ -86,12 +86,12 @@ public class SocialIconManager : Singleton<SocialIconManager>
 	public void SnsResult(SocialType.SOCIAL_TYPE _type, bool reward = true)
 	{
 		string typeKey = string.Empty;
-		int reward_ = 0;
+		int rewardGold = 0;
 		switch(_type)
 		{
 		case SocialType.SOCIAL_TYPE.TWITTER_SHARE:
 			Application.OpenURL("https://social.example/twitter/studio");
-			reward_ = 60;
+			rewardGold = 60;
 			typeKey = "twitterShareKey";
 			break;
 		case SocialType.SOCIAL_TYPE.YOUTUBE:
@@ -99,12 +99,12 @@ public class SocialIconManager : Singleton<SocialIconManager>
 				Application.OpenURL("https://social.example/youtube/channel-a");
 			else
 				Application.OpenURL("https://social.example/youtube/channel-b");
-			reward_ = 60;
+			rewardGold = 60;
 			typeKey = "YoutubeKey";
 			break;
 		case SocialType.SOCIAL_TYPE.INSTAGRAM:
 			Application.OpenURL("https://social.example/instagram/studio");
-			reward_ = 60;
+			rewardGold = 60;
 			typeKey = "InstagramKey";
 			break;
 		case SocialType.SOCIAL_TYPE.FACEBOOK_LIKE:
@@ -112,57 +112,57 @@ public class SocialIconManager : Singleton<SocialIconManager>
 				Application.OpenURL("https://social.example/facebook/page-a/");
 			else
 				Application.OpenURL("https://social.example/facebook/page-b/");
-			reward_ = 60;
+			rewardGold = 60;
 			typeKey = "facebookLikeKey";
 			break;
 		case SocialType.SOCIAL_TYPE.TUMBLR:
 			Application.OpenURL("https://social.example/tumblr/studio/");
-			reward_ = 60;
+			rewardGold = 60;
 			typeKey = "tumblrFollowKey";
 			break;
 		}
 
-		// Gold is paid only while the type's key is unset. A type with no case here keeps reward_
+		// Gold is paid only while the type's key is unset. A type with no case here keeps rewardGold
 		// at 0 and pays nothing. The key is saved at once so a second tap before the payment pays
 		// nothing.
-		if(reward_ != 0 && !Prefs.Load<bool>(typeKey))
+		if(rewardGold != 0 && !Prefs.Load<bool>(typeKey))
 		{
 			Prefs.Save<bool>(typeKey, true);
-			StartCoroutine (SocialEventJoin (_type, reward_));
+			StartCoroutine (SocialEventJoin (_type, rewardGold));
 		}
 	}
 
 	IEnumerator SocialEventJoin(SocialType.SOCIAL_TYPE _type, int _reward)
 	{
-		string _typeKeyTemp = string.Empty;
+		string typeKey = string.Empty;
 		// Gold is granted half a second after the link is opened.
 		yield return new WaitForSeconds(0.5f);
 		switch(_type)
 		{
 		case SocialType.SOCIAL_TYPE.TWITTER_SHARE:
-			_typeKeyTemp = "twitterShareKey";
+			typeKey = "twitterShareKey";
 			GoldManager.gainGold (_reward, true);
 			break;
 		case SocialType.SOCIAL_TYPE.YOUTUBE:
-			_typeKeyTemp = "YoutubeKey";
+			typeKey = "YoutubeKey";
 			GoldManager.gainGold (_reward, true);
 			break;
 		case SocialType.SOCIAL_TYPE.INSTAGRAM:
-			_typeKeyTemp = "InstagramKey";
+			typeKey = "InstagramKey";
 			GoldManager.gainGold (_reward, true);
 			break;
 		case SocialType.SOCIAL_TYPE.FACEBOOK_LIKE:
-			_typeKeyTemp = "facebookLikeKey";
+			typeKey = "facebookLikeKey";
 			GoldManager.gainGold (_reward, true);
 			break;
 		case SocialType.SOCIAL_TYPE.TUMBLR:
-			_typeKeyTemp = "tumblrFollowKey";
+			typeKey = "tumblrFollowKey";
 			GoldManager.gainGold (_reward, true);
 			break;
 		}
 		// The key, already saved in SnsResult, makes this reward one-time; the buttons then refresh
 		// their markers.
-		Prefs.Save<bool>(_typeKeyTemp, true);
+		Prefs.Save<bool>(typeKey, true);
 		for(int i = 0; i<socialIcon.Length; i++)
 		{
 			socialIcon[i].GetComponent<SocialType>().UpdateSocialEventBtn();

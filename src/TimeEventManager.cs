@@ -99,7 +99,7 @@ public class TimeEventManager : Singleton<TimeEventManager>
 		}
 		else
 		{
-			Debug.LogError(string.Format("TimeEventManager CheckEvent error. Empty package name."));
+			Debug.LogError("TimeEventManager CheckEvent error. Empty package name.");
 		}
     }
 

@@ -167,7 +167,7 @@ public class TransLanguageManager : MonoBehaviour {
         {
             if( language != _GlobalLanguage )
             {
-                Dictionary<string, TransLanguage.TranslateData> temp = new Dictionary<string, TransLanguage.TranslateData>();
+                Dictionary<string, TransLanguage.TranslateData> table = new Dictionary<string, TransLanguage.TranslateData>();
 
                 languageDataFile langDataFile = (languageDataFile)language;
 
@@ -175,16 +175,16 @@ public class TransLanguageManager : MonoBehaviour {
 
                 for (int i = 0; i < loadData.Count; i++)
                 {
-                    if(temp.ContainsKey(loadData[i].key) == true)
+                    if(table.ContainsKey(loadData[i].key) == true)
                     {
                         // Only logs; the Add below still throws for the duplicate.
                         Debug.Log("Already contains key : " + loadData[i].key);
                     }
 
-                    temp.Add(loadData[i].key, loadData[i]);
+                    table.Add(loadData[i].key, loadData[i]);
                 }
 
-                return temp;
+                return table;
             }
             else
             {
