@@ -48,7 +48,7 @@ public class Choice : MonoBehaviour
         GoldCost.SetActive(false);
         UISprite spr = ChoiceBtn[0].GetComponent<UISprite>();
         spr.spriteName = "btn_p2_1_1";
-        this.gameObject.SetActive(true);
+        gameObject.SetActive(true);
     }
 
     public void setChoice3(string ex1, string ex2, string ex3, int answer, int targetChIdx)
@@ -59,10 +59,10 @@ public class Choice : MonoBehaviour
         Answer = answer;
 
         //실질적 셋팅
-		var dic = Singleton<ShopManager>.Instance.AnswerItemID;
+		var answerItemIDs = Singleton<ShopManager>.Instance.AnswerItemID;
 		// The answer hint is bought per target character; if already bought the correct choice is
 		// marked at once and the buy button is hidden.
-		if (Singleton<DataTable>.Instance.ItemBuyList.ContainsItem(dic[targetChIdx]))
+		if (Singleton<DataTable>.Instance.ItemBuyList.ContainsItem(answerItemIDs[targetChIdx]))
 		{
 			AnswerBtn.SetActive (false);
             markAnswer();
@@ -104,7 +104,7 @@ public class Choice : MonoBehaviour
 		UIButton btn = ChoiceBtn[0].GetComponent<UIButton>();
 		btn.normalSprite = "btn_p2_1_2";
 		AnswerBtn.SetActive(false);
-        this.gameObject.SetActive(true);
+        gameObject.SetActive(true);
     }
 
     public void choiceClicked(int num)

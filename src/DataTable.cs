@@ -237,7 +237,7 @@ public class DataTable : Singleton<DataTable>
         {
             if (isCompleteEvent == null)
             {
-                isCompleteEvent = new FlagList(SaveKeyStrings.SNS_DATA_LIST_KEY, 6);
+                isCompleteEvent = new FlagList(SaveKeyStrings.SNS_DATA_LIST_KEY, GoldEventPopUp.EventCount);
             }
             return isCompleteEvent;
         }
@@ -454,10 +454,11 @@ public class DataTable : Singleton<DataTable>
             {
                 foreach (string line in MD5Prefs.mGetString(key).Split('\n'))
                 {
-                    string[] f = line.Split('\t');
-                    if (f.Length == 5)
+                    string[] fields = line.Split('\t');
+                    if (fields.Length == 5)
                     {
-                        choices.Add(new DialogueManager.RestoreChoice(f[0], int.Parse(f[1]), int.Parse(f[2]), f[3], f[4]));
+                        choices.Add(new DialogueManager.RestoreChoice(fields[0], int.Parse(fields[1]), int.Parse(fields[2]), fields[3], fields[4]));
+
                     }
                 }
             }

@@ -50,8 +50,8 @@ public class EquipItemManager : MonoBehaviour
 		this.ID = ID;
 		itemIdx = itemIndex;
 		ItemNameLabel.text = itemName;
-		this.price = ((int)price).ToString();
-		ItemPriceLabel.text = ((int)price).ToString();
+		this.price = price.ToString();
+		ItemPriceLabel.text = price.ToString();
 		ItemSprite.spriteName = spriteName;
 		ItemSprite.MakePixelPerfect();
 		// Shows the atlas sprite again in case the Sprite overload hid it.
@@ -65,8 +65,8 @@ public class EquipItemManager : MonoBehaviour
 		this.ID = ID;
 		itemIdx = itemIndex;
 		ItemNameLabel.text = itemName;
-		this.price = ((int)price).ToString();
-		ItemPriceLabel.text = ((int)price).ToString();
+		this.price = price.ToString();
+		ItemPriceLabel.text = price.ToString();
 		Item2DSprite.sprite2D = sprite2D;
 		Item2DSprite.MakePixelPerfect();
 		// Hides the atlas sprite so only the 2D sprite shows.
@@ -75,7 +75,7 @@ public class EquipItemManager : MonoBehaviour
 
 	public void SetItem(ItemMetaData item, int itemIndex = 0)
 	{
-		this.itemIdx = itemIndex;
+		itemIdx = itemIndex;
 
 		ID = item.ID;
 		ItemNameLabel.text = item.name;

@@ -67,7 +67,7 @@ public class IllustBtnPopUp : BCLayer {
 	#region Click Event Methods.
 	
 	private void close() {
-		Destroy(this.gameObject);
+		Destroy(gameObject);
 	}
 
 	//갤러리 버튼 클릭.
@@ -96,7 +96,7 @@ public class IllustBtnPopUp : BCLayer {
         AssetBundle bundle = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.illust);
         illustImage = bundle.LoadAsset<Sprite>(imgName + ".png");
         GameObject original = bundle.LoadAsset<GameObject>(imgName + ".prefab");
-        Transform illust = (Transform)GameObject.Instantiate(original.transform);
+        Transform illust = GameObject.Instantiate(original.transform);
         
         // Reset scale and position after parenting so the illustration sits centred at its prefab
         // size inside the popup.

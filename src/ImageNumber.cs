@@ -23,19 +23,19 @@ public class ImageNumber : MonoBehaviour
         for(int i = 0; i < numstr.Length; ++i)
         {
             // The template sprite is cloned once per character.
-            UISprite nums = GameObject.Instantiate(number);
-            nums.transform.parent = grid.transform;
-            nums.transform.localScale = new Vector3(1f, 1f, 1f);
-            nums.transform.localPosition = new Vector3(0f, 0f, 0f);
+            UISprite digit = GameObject.Instantiate(number);
+            digit.transform.parent = grid.transform;
+            digit.transform.localScale = new Vector3(1f, 1f, 1f);
+            digit.transform.localPosition = new Vector3(0f, 0f, 0f);
 
             // Sprite names are namePattern followed by the character, e.g. "num_" + '7' gives
             // "num_7".
-            nums.spriteName = namePattern + numstr[i].ToString();
+            digit.spriteName = namePattern + numstr[i].ToString();
             // Zero-padded names such as number_00000 keep the children in digit order when the
             // grid sorts them by name.
-            nums.name = string.Format("number_{0:D5}", i);
+            digit.name = string.Format("number_{0:D5}", i);
 
-            nums.gameObject.SetActive(true);
+            digit.gameObject.SetActive(true);
         }
         // Runs once after all digits are added so the grid lays them out together.
         grid.Reposition();

@@ -66,7 +66,7 @@ public class InsertNamePopUp : BCLayer {
             baseManager.ActiveBanner(true);
         }
 
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 
 	public override void StartLayer() {

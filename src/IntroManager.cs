@@ -24,9 +24,9 @@ public class IntroManager : BCScene
         Day7ADLib.InitAdComplete -= initAdComplete;
     }
 
-    private void initAdComplete(bool flag)
+    private void initAdComplete(bool isInitSuccess)
     {
-        if (flag)
+        if (isInitSuccess)
             Debug.Log("initAdComplete");
     }
 }

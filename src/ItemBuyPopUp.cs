@@ -17,7 +17,7 @@ public class ItemBuyPopUp : OkCancelPopUp {
     public void setItemBuyPopUp(EquipItemManager item, int customBgW, int customBgH, EventDelegate.Callback OkCallback, EventDelegate.Callback CancelCallback, float ItemYPosPix = 0)
     {
 
-        this.setChoicePopUP(OkCallback, CancelCallback);
+        setChoicePopUP(OkCallback, CancelCallback);
 
         // A 2D sprite takes precedence; the atlas sprite is used only when there is no
         // Item2DSprite, and with neither the item image is left unchanged.
@@ -53,7 +53,7 @@ public class ItemBuyPopUp : OkCancelPopUp {
 
     public void setItemBuyPopUp(ItemMetaData itemMeta, int customBgW, int customBgH, EventDelegate.Callback OkCallback, EventDelegate.Callback CancelCallback, float ItemYPosPix = 0, ImageType type = ImageType.UISprite, UIAtlas atlas = null) {
 
-        this.setChoicePopUP(OkCallback, CancelCallback);
+        setChoicePopUP(OkCallback, CancelCallback);
         switch (type) {
             case ImageType.UISprite:
 
@@ -68,8 +68,8 @@ public class ItemBuyPopUp : OkCancelPopUp {
             case ImageType.UI2dSprite:
                 // For UI2dSprite the icon is loaded from Resources under "Shop/", not from an
                 // atlas.
-                Sprite chisprite = Resources.Load<Sprite>("Shop/" + itemMeta.iconImg);
-                targetItem.SetItem( itemMeta.name, int.Parse(itemMeta.price), chisprite, itemMeta.ID, 0);
+                Sprite iconSprite = Resources.Load<Sprite>("Shop/" + itemMeta.iconImg);
+                targetItem.SetItem( itemMeta.name, int.Parse(itemMeta.price), iconSprite, itemMeta.ID, 0);
                 targetItem.Item2DSprite.transform.localPosition = new Vector3(0, ItemYPosPix);
                 break;
         }

@@ -13,14 +13,14 @@ public class LikeCheckPopUp : BCLayer {
 		AudioController.Play("e_button");
 	}
 	public void BuyClothBtnClick() {
-		this.EndLayer();
+		EndLayer();
 	}
 	#endregion
 
 
 	private void Close() {
 		base.EndLayer();
-		Destroy(this.gameObject);
+		Destroy(gameObject);
 	}
 	public override void StartLayer() {
         base.StartLayer();
@@ -29,7 +29,7 @@ public class LikeCheckPopUp : BCLayer {
 	/// The popup is destroyed only after the Close animation calls OnCloseAniEnd.
 	/// </summary>
 	public override void EndLayer() {
-		this.GetComponent<Animator>().Play("Close");
+		GetComponent<Animator>().Play("Close");
 		AudioController.Play("e_button");
 	}
 

@@ -23,7 +23,7 @@ public class LookChangeSharePopUp : BCLayer {
 	#endregion
 		
 	private void close() {
-		Destroy(this.gameObject);
+		Destroy(gameObject);
 	}
 	
 	/// <summary>
@@ -47,7 +47,7 @@ public class LookChangeSharePopUp : BCLayer {
             if (leftCharacter == null) {
                 Debug.Log("left is null");
                 GameObject original = bundle.LoadAsset<GameObject>(DataTable.chPrefabName[leftIdx] + ".prefab");
-                chtr = (Transform)GameObject.Instantiate(original.transform);
+                chtr = GameObject.Instantiate(original.transform);
             }
 			chtr.parent = left;
 			chtr.localPosition = new Vector3(0,0,0);
@@ -59,7 +59,7 @@ public class LookChangeSharePopUp : BCLayer {
             if (RightCharacter == null)
             {
                 GameObject original = bundle.LoadAsset<GameObject>(DataTable.chPrefabName[rightIdx] + ".prefab");
-                chtr = (Transform)GameObject.Instantiate(original.transform);
+                chtr = GameObject.Instantiate(original.transform);
             }
 			chtr.parent = right;
 			chtr.localPosition = new Vector3(0,0,0);
@@ -90,19 +90,19 @@ public class LookChangeSharePopUp : BCLayer {
 
 	private void LookChangeParticle(Transform location, int type = 0) {
 
-        string[] TypeList = new string[]{
+        string[] particlePaths = new string[]{
             "Particle/star1" , "Particle/star2" , "Particle/heart"    
         };
 
-        string _string = TypeList[type];
-		Transform original = (Transform)Resources.Load(_string, typeof(Transform));
+		Transform original = (Transform)Resources.Load(particlePaths[type], typeof(Transform));
+
 		// The prefab's local transform is saved before instantiating and reapplied after
 		// parenting, so the particle keeps its prefab offset, rotation and scale under the new
 		// parent.
 		Vector3 pos = original.localPosition;
 		Quaternion rot = original.localRotation;
 		Vector3 scale = original.localScale;
-		Transform particle = (Transform)Instantiate(original);
+		Transform particle = Instantiate(original);
 		particle.parent = location;
 		particle.localPosition = pos;
 		particle.localRotation = rot;

@@ -14,7 +14,7 @@ public class MentBubble : MonoBehaviour
     public void setMent(string ment)
     {
         mentLabel.overflowMethod = UILabel.Overflow.ResizeFreely;
-        Vector3 tempPosition = mentBg.transform.localPosition;
+        Vector3 bgPosition = mentBg.transform.localPosition;
 
         mentLabel.text = ment;
         float width = mentLabel.localSize.x;
@@ -34,7 +34,7 @@ public class MentBubble : MonoBehaviour
         }
 
         mentBg.SetRect(0, 0, width + AddWidth, height + AddHeight);
-        mentBg.transform.localPosition = tempPosition;
+        mentBg.transform.localPosition = bgPosition;
     }
 
     public float getBottomY()

@@ -12,8 +12,7 @@ public class Prefs
 			string StringData = instance.ToString ();
 			EncryptedPlayerPrefs.SetString (name, StringData);
 		} else if (typeof(T).Equals (typeof(int[]))) {		//array
-			object intInstance = instance;
-			int[] intArray = (int[])intInstance;
+			int[] intArray = (int[])(object)instance;
 			System.Text.StringBuilder builder = new System.Text.StringBuilder ();
 			for (int i = 0; i < intArray.Length; i++) {
 				if (i > 0)
@@ -23,14 +22,13 @@ public class Prefs
 			string StringData = builder.ToString ();
 			EncryptedPlayerPrefs.SetString (name, StringData);
 		} else if (typeof(T).Equals (typeof(float))) {
-			float StringData = float.Parse (instance.ToString ());
-			EncryptedPlayerPrefs.SetString (name, StringData.ToString ());
+			float floatValue = float.Parse (instance.ToString ());
+			EncryptedPlayerPrefs.SetString (name, floatValue.ToString ());
 		} else if (typeof(T).Equals (typeof(string))) {
 			string StringData = instance.ToString ();
 			EncryptedPlayerPrefs.SetString (name, StringData);
 		} else if (typeof(T).Equals (typeof(string[]))) {
-			object stringInstance = instance;
-			string[] stringArray = (string[])stringInstance;
+			string[] stringArray = (string[])(object)instance;
 			System.Text.StringBuilder builder = new System.Text.StringBuilder ();
 			for (int i = 0; i < stringArray.Length; i++) {
 				if (i > 0)
@@ -43,8 +41,7 @@ public class Prefs
 			string StringData = instance.ToString ();			
 			EncryptedPlayerPrefs.SetString (name, StringData); 
 		} else if (typeof(T).Equals (typeof(bool[]))) {
-			object oval = instance;
-			bool[] values = (bool[])oval;
+			bool[] values = (bool[])(object)instance;
 			System.Text.StringBuilder builder = new System.Text.StringBuilder ();
 			for (int i = 0; i < values.Length; i++) {
 				if (i > 0)
@@ -85,8 +82,8 @@ public class Prefs
 			string loadValue = EncryptedPlayerPrefs.GetString (name);
 			return (T)(object)float.Parse (loadValue);
 		} else if (typeof(T).Equals (typeof(string))) {
-			object loadValue = (object)EncryptedPlayerPrefs.GetString (name);
-			return (T)loadValue;
+			return (T)(object)EncryptedPlayerPrefs.GetString (name);
+
 		} else if (typeof(T).Equals (typeof(string[]))) {
 			string loadValue = EncryptedPlayerPrefs.GetString (name);
 			string[] values = Regex.Split (loadValue, split);

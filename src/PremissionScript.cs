@@ -10,7 +10,7 @@ public class PremissionScript : BCScene
 	public UISprite sp_Start; // 시작 버튼 Sprite
     public GameObject krPermit;
     public GameObject enPermit;
-    bool check = false;
+    bool isChecked = false;
 
     void OnEnable()
     {
@@ -34,7 +34,7 @@ public class PremissionScript : BCScene
 
     void Start()
     {
-        // Start begins disabled because check starts false.
+        // Start begins disabled because isChecked starts false.
         btn_Start.enabled = false;
     }
 
@@ -44,16 +44,16 @@ public class PremissionScript : BCScene
     public void OnClick_Check()
     {
         // Toggles the checkbox and keeps the Start button and both sprites in step with it.
-        if( check == true)
+        if( isChecked == true)
         {
-            check = false;
+            isChecked = false;
             sp_Check.spriteName = "Access_popup_check_off";
             btn_Start.enabled = false;
             sp_Start.spriteName = "Access_popup_btn_off";
         }
         else
         {
-            check = true;
+            isChecked = true;
             sp_Check.spriteName = "Access_popup_check_on";
             btn_Start.enabled = true;
             sp_Start.spriteName = "Access_popup_btn_on";

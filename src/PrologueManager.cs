@@ -87,15 +87,15 @@ public class PrologueManager : BCScene {
     PrologueState LoadState(int idx)
     {
         AssetBundle bundle = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.prologue);
-        PrologueState State = GameObject.Instantiate(bundle.LoadAsset<GameObject>(prefabName[idx] + ".prefab")).GetComponent<PrologueState>();
+        PrologueState prologueState = GameObject.Instantiate(bundle.LoadAsset<GameObject>(prefabName[idx] + ".prefab")).GetComponent<PrologueState>();
 		// Parented with zero position and unit scale so the prefab lines up with this scene's
 		// layout.
-		State.transform.parent = this.transform;
-		State.transform.localPosition = new Vector3 (0f, 0f, 0f);
-		State.transform.localScale = new Vector3 (1f, 1f, 1f);
+		prologueState.transform.parent = transform;
+		prologueState.transform.localPosition = new Vector3 (0f, 0f, 0f);
+		prologueState.transform.localScale = new Vector3 (1f, 1f, 1f);
 		// Kept inactive until Start has wired OnEndState and waited half a second.
-		State.gameObject.SetActive (false);
-        return State;
+		prologueState.gameObject.SetActive (false);
+        return prologueState;
     }
 
 	public void SkipBtnClick()

@@ -24,7 +24,7 @@ public class RewardLikePopUp : BCLayer
     {
         this.ch_Idx = ch_Idx;
         this.like = like;
-        this.OnEnd = OnClose;
+        OnEnd = OnClose;
     }
     IEnumerator delayExecute(EventDelegate.Callback del, float time)
     {

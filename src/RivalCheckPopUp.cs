@@ -33,10 +33,11 @@ public class RivalCheckPopUp : BCLayer
 
         }
         // Resources.Load returns null for a missing prefab, and Instantiate then throws.
-        Transform t = Instantiate(Resources.Load<Transform>(resPath + internalResPath));
-        t.parent = panel;
-        t.localScale = new Vector3(1f, 1f, 1f);
-        t.localPosition = new Vector3(0f, 0f, 0f);
+        Transform content = Instantiate(Resources.Load<Transform>(resPath + internalResPath));
+        content.parent = panel;
+        content.localScale = new Vector3(1f, 1f, 1f);
+        content.localPosition = new Vector3(0f, 0f, 0f);
+
 
     }
 

@@ -35,11 +35,11 @@ public class SocialType : MonoBehaviour {
 		}
 		if(Prefs.Load<bool>(typeKey))
 		{
-			this.transform.GetChild(0).gameObject.SetActive(false);
+			transform.GetChild(0).gameObject.SetActive(false);
 		}
 		else
 		{
-			this.transform.GetChild(0).gameObject.SetActive(true);
+			transform.GetChild(0).gameObject.SetActive(true);
 		}
 	}
 

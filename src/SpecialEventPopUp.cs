@@ -63,7 +63,7 @@ public class SpecialEventPopUp : BCLayer {
         }
 
         base.EndLayer();
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 
     /// <summary>

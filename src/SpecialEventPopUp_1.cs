@@ -50,7 +50,7 @@ public class SpecialEventPopUp_1 : BCLayer {
         }
 
         base.EndLayer();
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 
     public override void EndLayer()

@@ -16,11 +16,11 @@ public class TransImageNGUI : MonoBehaviour {
     public ResType ResourceType;
 
     [HideInInspector]
-    public Sprite[] image = new Sprite[5];
+    public Sprite[] image = new Sprite[TransLanguageManager.languageCount];
     [HideInInspector]
-    public string[] bundleName = new string[5];
+    public string[] bundleName = new string[TransLanguageManager.languageCount];
     [HideInInspector]
-    public string[] ResName = new string[5];
+    public string[] ResName = new string[TransLanguageManager.languageCount];
 
     private bool isButton = false;
     private UI2DSprite targetSprite;
@@ -39,7 +39,7 @@ public class TransImageNGUI : MonoBehaviour {
             targetSprite = GetComponent<UI2DSprite>();
             // If a UIButton is present, the button's normal sprite is set instead of the sprite
             // directly.
-            isButton = (GetComponent<UIButton>() != null) ? true : false;
+            isButton = GetComponent<UIButton>() != null;
             isInit = true;
         }
 

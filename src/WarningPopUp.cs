@@ -39,7 +39,7 @@ public class WarningPopUp : BCLayer {
     {
         // Only an exactly empty tag hides the tag object; a null tag leaves it shown.
         if(tag == string.Empty)
-            this.tagObj.SetActive(false);
+            tagObj.SetActive(false);
         this.tag.text = tag;
         this.message.text = message;
         OnEnd = OnClose;

@@ -17,33 +17,33 @@ public class depthSetting : MonoBehaviour {
     public void setDepth()
     {
         // With no UIWidget on this object, StartDepth is used as a plain offset.
-        int testDepth = StartDepth;
+        int depthOffset = StartDepth;
 
         UIWidget me = GetComponent<UIWidget>();
         if(me != null)
         {
             // Example: StartDepth 10 with own depth 4 gives an offset of 6, so every widget in the
             // subtree moves up by 6 and relative order is kept.
-            testDepth = StartDepth - me.depth;
+            depthOffset = StartDepth - me.depth;
         }
 
-        addDepth(transform, testDepth );
+        addDepth(transform, depthOffset );
     }
     
     /// <summary>
     /// Recursive walk that adds the same amount to every UIWidget in the subtree.
     /// </summary>
-    void addDepth( Transform root, int mount)
+    void addDepth( Transform root, int amount)
     {
-        UIWidget bf = root.GetComponent<UIWidget>();
-        if(bf != null)
+        UIWidget widget = root.GetComponent<UIWidget>();
+        if(widget != null)
         {
-            bf.depth += mount;
+            widget.depth += amount;
         }
 
         for(int i = 0; i < root.childCount; ++i)
         {
-            addDepth(root.GetChild(i), mount);
+            addDepth(root.GetChild(i), amount);
         }
 
     }

@@ -22,11 +22,12 @@ public class Illust : MonoBehaviour
 		// Any previous illustration is removed first, so only one prefab sits under center.
 		NGUITools.DestroyChildren (center.transform);
 
-		Transform ob = GameObject.Instantiate (bundle.LoadAsset<GameObject> (resName + ".prefab").transform) as Transform;
+		Transform illustTransform = GameObject.Instantiate (bundle.LoadAsset<GameObject> (resName + ".prefab").transform);
 
-		ob.parent = center.transform;
-		ob.localScale = new Vector3 (1, 1, 1);
-		ob.localPosition = new Vector3 (0, 0, 0);
+		illustTransform.parent = center.transform;
+		illustTransform.localScale = new Vector3 (1, 1, 1);
+		illustTransform.localPosition = new Vector3 (0, 0, 0);
+
 
 		// The touch handler is replaced rather than combined, so only the latest popup's callback
 		// runs.

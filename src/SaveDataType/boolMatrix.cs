@@ -75,9 +75,10 @@ namespace SaveDataType
             builder.Append("_");
             builder.Append(col);
             
-            string value = trueList = builder.ToString();
+            trueList = builder.ToString();
 
-            MD5Prefs.mSetString(_key, value);
+            MD5Prefs.mSetString(_key, trueList);
+
         }
 
         public void load()
