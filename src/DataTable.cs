@@ -458,7 +458,6 @@ public class DataTable : Singleton<DataTable>
                     if (fields.Length == 5)
                     {
                         choices.Add(new DialogueManager.RestoreChoice(fields[0], int.Parse(fields[1]), int.Parse(fields[2]), fields[3], fields[4]));
-
                     }
                 }
             }

@@ -388,7 +388,6 @@ public class DateManager : BCScene
 		particle.localRotation = rot;
 		particle.localScale = scale;
 
-
 		AudioController.Play("e_lookchange");
 
 	}

@@ -613,8 +613,7 @@ public class DialogueManager : MonoBehaviour {
         if (restoreInfo != null) {
             Singleton<DataTable>.Instance.RestoreList.remove(restoreInfo);
         }
-        Singleton<DataTable>.Instance.RestoreList.add(restoreInfo = new RestoreChoice(nowStoryXmlPath
-, choice, dIdx, nowBgm, nowBgImg));
+        Singleton<DataTable>.Instance.RestoreList.add(restoreInfo = new RestoreChoice(nowStoryXmlPath, choice, dIdx, nowBgm, nowBgImg));
     }
     /// <summary>
     /// This restores the music and background of the saved line, then re-applies the saved option
@@ -632,13 +631,10 @@ public class DialogueManager : MonoBehaviour {
 	private void Awake() {
 		bundleBg = BundleManager.BundleLogic.getAssetBundle(BundleManager.BundleName.bg);
         nowStoryXmlPath = DataTable.StoryXmlPath;
-        loadStory(nowStoryXmlPath
-);
+        loadStory(nowStoryXmlPath);
         // A saved choice for this script makes Start resume at that line instead of the first.
-        if (Singleton<DataTable>.Instance.RestoreList.ContainsStoryXml(nowStoryXmlPath
-)) {
-            restoreInfo = Singleton<DataTable>.Instance.RestoreList.getRestoreChoice(nowStoryXmlPath
-);
+        if (Singleton<DataTable>.Instance.RestoreList.ContainsStoryXml(nowStoryXmlPath)) {
+            restoreInfo = Singleton<DataTable>.Instance.RestoreList.getRestoreChoice(nowStoryXmlPath);
         }
     }
     private void Start() {

@@ -276,7 +276,6 @@ public class GoldEventPopUp : BCLayer
                 eventNumber = -1;
                 CompleteEvent(pendingEvent);
                 LockBtns[pendingEvent] = false;
-
                 Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen("+60 " + TransLanguageManager.Instance.getTranslateText("GOLD"));
             }
         }

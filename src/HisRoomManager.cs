@@ -352,7 +352,6 @@ public class HisRoomManager : BCScene
 
 
 				Singleton<MasterPopUpManager>.Instance.NoticePopUpOpen(noticeStr);
-
 			}
 			else
 			{

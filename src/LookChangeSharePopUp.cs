@@ -95,7 +95,6 @@ public class LookChangeSharePopUp : BCLayer {
         };
 
 		Transform original = (Transform)Resources.Load(particlePaths[type], typeof(Transform));
-
 		// The prefab's local transform is saved before instantiating and reapplied after
 		// parenting, so the particle keeps its prefab offset, rotation and scale under the new
 		// parent.

@@ -107,7 +107,6 @@ public class MainManager : BCScene
 		soundBtn.GetComponent<UIButton>().normalSprite = spriteName;
 		soundBtn.spriteName = spriteName;
 
-
 	}
 
 	public void couponBtnClick()

@@ -479,7 +479,6 @@ public class MyRoomManager : BCScene {
             // Inserts the Story scene above Main so the ending stories play before the Ending
             // select screen.
             BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_INSERT, SceneList.Main.ToString(), SceneList.Story.ToString(), storyParam);
-
         }
     }
 }

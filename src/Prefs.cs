@@ -83,7 +83,6 @@ public class Prefs
 			return (T)(object)float.Parse (loadValue);
 		} else if (typeof(T).Equals (typeof(string))) {
 			return (T)(object)EncryptedPlayerPrefs.GetString (name);
-
 		} else if (typeof(T).Equals (typeof(string[]))) {
 			string loadValue = EncryptedPlayerPrefs.GetString (name);
 			string[] values = Regex.Split (loadValue, split);

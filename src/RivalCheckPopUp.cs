@@ -38,7 +38,6 @@ public class RivalCheckPopUp : BCLayer
         content.localScale = new Vector3(1f, 1f, 1f);
         content.localPosition = new Vector3(0f, 0f, 0f);
 
-
     }
 
     private void close()

@@ -293,7 +293,6 @@ public class SNSImageShare : MonoBehaviour
         // The texture belongs to the bundle's sprite, so it is not destroyed here.
         TwitterManager.Instance.TwitterPostSend(message, texture);
 
-
     }
 
     private void OnShareSuccess(bool _isSuccess)

@@ -297,7 +297,6 @@ public class ShopManager : Singleton<ShopManager>
 		{
 			ITEMTYPE bodyPart = (ITEMTYPE)i;
 			string itemID = DataTable.Instance.CharEquipData[c.chIdx, bodyPart];
-
 			// "0", an empty slot or an ID missing from the item data draws the default part.
 			if (Instance.ShopItemData.ContainsKey(itemID))
 			{						

@@ -16,7 +16,6 @@ public class SocialIconManager : Singleton<SocialIconManager>
 	void OnEnable()
 	{
 		switch(Application.systemLanguage)
-
 		{
 		case SystemLanguage.ChineseTraditional:
 			socialIcon[0].SetActive(true);

@@ -99,7 +99,6 @@ public class SpecialEventPopUp : BCLayer {
                 int pendingEvent = eventNumber;
                 eventNumber = -1;
                 CompleteEvent(pendingEvent);
-
             }
         }
     }

@@ -28,7 +28,6 @@ public class Illust : MonoBehaviour
 		illustTransform.localScale = new Vector3 (1, 1, 1);
 		illustTransform.localPosition = new Vector3 (0, 0, 0);
 
-
 		// The touch handler is replaced rather than combined, so only the latest popup's callback
 		// runs.
 		OnScreenTouch = OnTouch;

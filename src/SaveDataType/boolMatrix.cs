@@ -78,7 +78,6 @@ namespace SaveDataType
             trueList = builder.ToString();
 
             MD5Prefs.mSetString(_key, trueList);
-
         }
 
         public void load()
